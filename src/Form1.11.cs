@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -23,18 +25,60 @@ namespace QUAREMEX
         /// </summary>
         public ManualResetEvent _autorizationQuit;
         ManualResetEvent _registrationThreadClose;
-      
-        // Дескрипторы потокозащищенных объектов
-        static object _lockPINForm;
+        ManualResetEvent _getSettingsDeviceThreadClose;
+        ManualResetEvent _resetSettingsThreadClose;
+        ManualResetEvent _setSettingsThreadClose;
+        ManualResetEvent _statisticsThreadClose;
+        ManualResetEvent _graphDrawThreadClose;
+        ManualResetEvent _waitDrawThreadClose;
+        ManualResetEvent _inCallThreadClose;
+        ManualResetEvent _inCallTimeThreadClose;
+        ManualResetEvent _getPhoneNumberThreadClose;
+        ManualResetEvent _outCallThreadClose;
+        ManualResetEvent _ussdThreadClose;
+        ManualResetEvent _sendSMSThreadClose;
+        ManualResetEvent _readSMSThreadClose;
+        ManualResetEvent _waitSMSListThreadClose;
+        ManualResetEvent _deleteSMSThreadClose;
+        ManualResetEvent _deleteAllSMSThreadClose;
+        ManualResetEvent _newSMSThreadClose;
+        ManualResetEvent _saveThreadClose;
+        ManualResetEvent _textBoxBackColorThreadClose;
+        ManualResetEvent _comboBoxBackColorThreadClose;
+        ManualResetEvent _setCCLKBackColorThreadClose;
+        ManualResetEvent _sendSMSBackColorThreadClose;
         /// <summary>
-        /// Both lock objects are static, so they are shared by every Form1 instance.
+        /// Flags raised for a thread to act on: pause of the device work, a redraw or a new poll,
+        /// the end of a wait animation or of the call timer, a call state reply and the call keys.
         /// </summary>
-        static object lockSettingsDevice;
-
+        ManualResetEvent _pauseActive;
+        ManualResetEvent _refreshStatDataFlag;
+        ManualResetEvent _graphRefresh;
+        ManualResetEvent _waitDrawThreadExit;
+        ManualResetEvent _waitSMSListThreadExit;
+        ManualResetEvent _inCallTimeThreadExit;
+        ManualResetEvent _newCallAnswer;
+        ManualResetEvent _buttonCallUpFlag;
+        ManualResetEvent _buttonCallDownFlag;
+      
         // Структуры данных
         InterfaceParametrStruct _interfaceParametrStruct;
         DeviceParametrStruct _deviceParametrStruct;
         public MainParametrStruct _mainParametrStruct;
+        GraphParametrStruct _graphParametrStruct;
+        ListSMSStruct _listSMSStruct;
+
+        // Карточки списка SMS: панель, заголовок отправителя и текст, с индексами _listSMSStruct
+        Panel[] panelSMS;
+        Label[] labelSMS;
+        ListBox[] listBoxSMS;
+        // Поверхность формы, на которой рисуются графики
+        Graphics _graph;
+
+        // Порт устройства и всё, что с него прочитано; _sendProgram поднят, пока send ждёт ответа
+        SerialPort _comPort;
+        string _bufferRead;
+        volatile bool _sendProgram;
 
         /// <summary>
         /// Ссылка для доступа к контролам
@@ -319,11 +363,11 @@ namespace QUAREMEX
                     return;
                 }
                 
-                ar = SelfRefForm1.BeginInvoke(new LabelEnabled_Delegate(labelEnabledInterface), new object[] { label29, true });
+                ar = SelfRefForm1.BeginInvoke(new LabelEnabled_Delegate(labelEnabledInterface), new object[] { label29, 1 });
                 ar.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                ar = SelfRefForm1.BeginInvoke(new TextBoxEnabled_Delegate(textBoxEnabledInterface), new object[] { textBox1, true });
+                ar = SelfRefForm1.BeginInvoke(new TextBoxEnabled_Delegate(textBoxEnabledInterface), new object[] { textBox1, 1 });
                 ar.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                ar = SelfRefForm1.BeginInvoke(new LabelEnabled_Delegate(labelEnabledInterface), new object[] { label30, true });
+                ar = SelfRefForm1.BeginInvoke(new LabelEnabled_Delegate(labelEnabledInterface), new object[] { label30, 1 });
                 ar.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                 ar =
                     SelfRefForm1.BeginInvoke(new ProgressBarInfo_Delegate(progressBarInfoInterface),

@@ -106,9 +106,9 @@ namespace QUAREMEX
                                                                     asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                                                                     asyncResult = SelfRefForm1.BeginInvoke(new DeviceInfoOut_Delegate(deviceInfoOutInterface));
                                                                     asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                                                                    asyncResult = SelfRefForm1.BeginInvoke(new TextBoxEnabled_Delegate(textBoxEnabledInterface), textBox1, true);
+                                                                    asyncResult = SelfRefForm1.BeginInvoke(new TextBoxEnabled_Delegate(textBoxEnabledInterface), textBox1, 1);
                                                                     asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                                                                    asyncResult = SelfRefForm1.BeginInvoke(new LabelEnabled_Delegate(labelEnabledInterface), label30, true);
+                                                                    asyncResult = SelfRefForm1.BeginInvoke(new LabelEnabled_Delegate(labelEnabledInterface), label30, 1);
                                                                     asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                                                                     // CMGF is copied under the lock because the settings
                                                                     // are shared between threads. Only the value 1 turns
@@ -119,9 +119,9 @@ namespace QUAREMEX
                                                                         cmgf = _deviceParametrStruct.CMGF;
                                                                     }
                                                                     if (cmgf == 1)
-                                                                        asyncResult = SelfRefForm1.BeginInvoke(new PagesEnabled_Delegate(pagesEnabledInterface), true, true, true, true, true, true);
+                                                                        asyncResult = SelfRefForm1.BeginInvoke(new PagesEnabled_Delegate(pagesEnabledInterface), 1, 1, 1, 1, 1, 1);
                                                                     else
-                                                                        asyncResult = SelfRefForm1.BeginInvoke(new PagesEnabled_Delegate(pagesEnabledInterface), true, true, false, true, true,true);
+                                                                        asyncResult = SelfRefForm1.BeginInvoke(new PagesEnabled_Delegate(pagesEnabledInterface), 1, 1, 0, 1, 1, 1);
                                                                     asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                                                                     // The success path returns here, so the close event
                                                                     // must be set before it.
@@ -463,6 +463,33 @@ namespace QUAREMEX
             }
         }//Структура параметров интерфейса
         private delegate void Autorization_Delegate(String _title, String _text1, String _text2, Boolean _newPINEnabled);
+        private delegate void ProgressBarInfo_Delegate(Label _label, ProgressBar _progressBar, String _text, Int32 _value);
+        private delegate void ProgressBarMaximum_Delegate(ProgressBar _progressBar, Int32 _maximum);
+        private delegate void DeviceInfoOut_Delegate();
+        private delegate void PagesEnabled_Delegate(Int32 _page1, Int32 _page2, Int32 _page3, Int32 _page4, Int32 _page5, Int32 _page6);
+        private delegate void StatisticsInfo_Delegate(Label _label, Int32 _level, Single _voltage);
+        private delegate void WaitDrawPanel_Delegate(Panel _panel1, Panel _panel2, Int32 _left1, Int32 _left2, Int32 _top1, Int32 _top2, String _filePath, Int32 _mode);
+        private delegate void WaitSMSListPanel_Delegate(Panel _panel, Int32 _left, Int32 _top, String _filePath, Int32 _mode);
+        private delegate void InCallInterface_Delegate(Int32 _mode);
+        private delegate void OutCallInterface_Delegate(String _text, Int32 _mode);
+        private delegate void SetCCLK_Delegate(Color _color);
+        private delegate void ResetInterface_Delegate();
+        private delegate void MessageBox_Delegate(String _text, String _title, MessageBoxButtons _messageBoxButtons);
+        private delegate void FormTitle_Delegate(String _title);
+        private delegate void ListBoxText_Delegate(ListBox _listBox, String _data);
+        private delegate void LabelText_Delegate(Label _label, String _text);
+        private delegate void LabelEnabled_Delegate(Label _label, Int32 _mode);
+        private delegate void TextBoxText_Delegate(TextBox _textBox, String _text);
+        private delegate void TextBoxEnabled_Delegate(TextBox _textBox, Int32 _mode);
+        private delegate void TextBoxBackColor_Delegate(TextBox _textBox, Color _color);
+        private delegate void ComboBoxBackColor_Delegate(ComboBox _comboBox, Color _color);
+        private delegate void CheckBoxEnabled_Delegate(CheckBox _checkBox, Int32 _mode);
+        private delegate void PanelEnabled_Delegate(Panel _panel, Int32 _mode);
+        private delegate void SendSMSBackColor_Delegate(Color _color);
+        private delegate void RefreshSMSList_Delegate();
+        private delegate void DeleteAllSMS_Delegate();
+        private delegate void DeleteSMS_Delegate(Int32 _index);
+        private delegate void NewSMS_Delegate(Int32 _address, String _message, String _phoneNumber, String _date);
         /// <summary>
         /// Static, so these locks are shared by every Form1 instance.
         /// </summary>
@@ -1043,5 +1070,563 @@ namespace QUAREMEX
                 }
             }
         }
+        /// <summary>
+        /// Values read from the device; -4 or an empty string marks a value not read yet.
+        /// </summary>
+        private struct DeviceParametrStruct
+        {
+            int _ate;
+            int _atv;
+            String _IMEI;
+            String _idModule;
+            String _revision;
+            int _IPR;
+            int _CMEE;
+            String _COPS;
+            int _CCLKDay;
+            int _CCLKMonts;
+            int _CCLKYear;
+            int _CCLKHour;
+            int _CCLKMinute;
+            int _CCLKSecond;
+            int _CCLKTimeZone;
+            int _ATS0;
+            int _CLIP;
+            int _GSMBUSY;
+            int _CMGF;
+            String _CSCS;
+            int _CSCB;
+            int _CREGMode;
+            int _CREGStat;
+            String _CREGLocale;
+            float _CBC;
+            int _CSQ;
+            public int ATE
+            {
+                get
+                {
+                    return _ate;
+                }
+                set
+                {
+                    _ate = value;
+                }
+            }
+            public int ATV
+            {
+                get
+                {
+                    return _atv;
+                }
+                set
+                {
+                    _atv = value;
+                }
+            }
+            public String IMEI
+            {
+                get
+                {
+                    return _IMEI;
+                }
+                set
+                {
+                    _IMEI = value;
+                }
+            }
+            public String IdModule
+            {
+                get
+                {
+                    return _idModule;
+                }
+                set
+                {
+                    _idModule = value;
+                }
+            }
+            public String Revision
+            {
+                get
+                {
+                    return _revision;
+                }
+                set
+                {
+                    _revision = value;
+                }
+            }
+            public int IPR
+            {
+                get
+                {
+                    return _IPR;
+                }
+                set
+                {
+                    _IPR = value;
+                }
+            }
+            public int CMEE
+            {
+                get
+                {
+                    return _CMEE;
+                }
+                set
+                {
+                    _CMEE = value;
+                }
+            }
+            public String COPS
+            {
+                get
+                {
+                    return _COPS;
+                }
+                set
+                {
+                    _COPS = value;
+                }
+            }
+            public int CCLKDay
+            {
+                get
+                {
+                    return _CCLKDay;
+                }
+                set
+                {
+                    _CCLKDay = value;
+                }
+            }
+            public int CCLKMonts
+            {
+                get
+                {
+                    return _CCLKMonts;
+                }
+                set
+                {
+                    _CCLKMonts = value;
+                }
+            }
+            public int CCLKYear
+            {
+                get
+                {
+                    return _CCLKYear;
+                }
+                set
+                {
+                    _CCLKYear = value;
+                }
+            }
+            public int CCLKHour
+            {
+                get
+                {
+                    return _CCLKHour;
+                }
+                set
+                {
+                    _CCLKHour = value;
+                }
+            }
+            public int CCLKMinute
+            {
+                get
+                {
+                    return _CCLKMinute;
+                }
+                set
+                {
+                    _CCLKMinute = value;
+                }
+            }
+            public int CCLKSecond
+            {
+                get
+                {
+                    return _CCLKSecond;
+                }
+                set
+                {
+                    _CCLKSecond = value;
+                }
+            }
+            public int CCLKTimeZone
+            {
+                get
+                {
+                    return _CCLKTimeZone;
+                }
+                set
+                {
+                    _CCLKTimeZone = value;
+                }
+            }
+            public int ATS0
+            {
+                get
+                {
+                    return _ATS0;
+                }
+                set
+                {
+                    _ATS0 = value;
+                }
+            }
+            public int CLIP
+            {
+                get
+                {
+                    return _CLIP;
+                }
+                set
+                {
+                    _CLIP = value;
+                }
+            }
+            public int GSMBUSY
+            {
+                get
+                {
+                    return _GSMBUSY;
+                }
+                set
+                {
+                    _GSMBUSY = value;
+                }
+            }
+            public int CMGF
+            {
+                get
+                {
+                    return _CMGF;
+                }
+                set
+                {
+                    _CMGF = value;
+                }
+            }
+            public String CSCS
+            {
+                get
+                {
+                    return _CSCS;
+                }
+                set
+                {
+                    _CSCS = value;
+                }
+            }
+            public int CSCB
+            {
+                get
+                {
+                    return _CSCB;
+                }
+                set
+                {
+                    _CSCB = value;
+                }
+            }
+            public int CREGMode
+            {
+                get
+                {
+                    return _CREGMode;
+                }
+                set
+                {
+                    _CREGMode = value;
+                }
+            }
+            public int CREGStat
+            {
+                get
+                {
+                    return _CREGStat;
+                }
+                set
+                {
+                    _CREGStat = value;
+                }
+            }
+            public String CREGLocale
+            {
+                get
+                {
+                    return _CREGLocale;
+                }
+                set
+                {
+                    _CREGLocale = value;
+                }
+            }
+            public float CBC
+            {
+                get
+                {
+                    return _CBC;
+                }
+                set
+                {
+                    _CBC = value;
+                }
+            }
+            public int CSQ
+            {
+                get
+                {
+                    return _CSQ;
+                }
+                set
+                {
+                    _CSQ = value;
+                }
+            }
+        }//Структура параметров устройства
+        public struct MainParametrStruct
+        {
+            String _applicationPath;
+            String _logPath;
+            String _currentPage;
+            bool _terminalMode;
+            bool _deviceConnected;
+            TimeSpan _timeSpanStatisticsThread;
+            int _sizeStatArray;
+            int _indexStatArray;
+            int[] _level;
+            float[] _voltage;
+            public String ApplicationPath
+            {
+                get
+                {
+                    return _applicationPath;
+                }
+                set
+                {
+                    _applicationPath = value;
+                }
+            }
+            public String LogPath
+            {
+                get
+                {
+                    return _logPath;
+                }
+                set
+                {
+                    _logPath = value;
+                }
+            }
+            public String CurrentPage
+            {
+                get
+                {
+                    return _currentPage;
+                }
+                set
+                {
+                    _currentPage = value;
+                }
+            }
+            public bool TerminalMode
+            {
+                get
+                {
+                    return _terminalMode;
+                }
+                set
+                {
+                    _terminalMode = value;
+                }
+            }
+            public bool DeviceConnected
+            {
+                get
+                {
+                    return _deviceConnected;
+                }
+                set
+                {
+                    _deviceConnected = value;
+                }
+            }
+            public TimeSpan TimeSpanStatisticsThread
+            {
+                get
+                {
+                    return _timeSpanStatisticsThread;
+                }
+                set
+                {
+                    _timeSpanStatisticsThread = value;
+                }
+            }
+            public int SizeStatArray
+            {
+                get
+                {
+                    return _sizeStatArray;
+                }
+                set
+                {
+                    _sizeStatArray = value;
+                }
+            }
+            public int IndexStatArray
+            {
+                get
+                {
+                    return _indexStatArray;
+                }
+                set
+                {
+                    _indexStatArray = value;
+                }
+            }
+            public int[] Level
+            {
+                get
+                {
+                    return _level;
+                }
+                set
+                {
+                    _level = value;
+                }
+            }
+            public float[] Voltage
+            {
+                get
+                {
+                    return _voltage;
+                }
+                set
+                {
+                    _voltage = value;
+                }
+            }
+        }//Структура параметров программы
+        /// <summary>
+        /// Codes entered in Form2: the PIN, or the PUK with the new PIN in SecondCode.
+        /// </summary>
+        public struct CPINCodeStruct
+        {
+            String _firstCode;
+            String _secondCode;
+            public String FirstCode
+            {
+                get
+                {
+                    return _firstCode;
+                }
+                set
+                {
+                    _firstCode = value;
+                }
+            }
+            public String SecondCode
+            {
+                get
+                {
+                    return _secondCode;
+                }
+                set
+                {
+                    _secondCode = value;
+                }
+            }
+        }//параметры задачи autorizationThread
+        private struct SetCCLKStruct
+        {
+            int _day;
+            int _month;
+            int _year;
+            int _hour;
+            int _minute;
+            int _second;
+            int _timeZone;
+            public int Day
+            {
+                get
+                {
+                    return _day;
+                }
+                set
+                {
+                    _day = value;
+                }
+            }
+            public int Month
+            {
+                get
+                {
+                    return _month;
+                }
+                set
+                {
+                    _month = value;
+                }
+            }
+            public int Year
+            {
+                get
+                {
+                    return _year;
+                }
+                set
+                {
+                    _year = value;
+                }
+            }
+            public int Hour
+            {
+                get
+                {
+                    return _hour;
+                }
+                set
+                {
+                    _hour = value;
+                }
+            }
+            public int Minute
+            {
+                get
+                {
+                    return _minute;
+                }
+                set
+                {
+                    _minute = value;
+                }
+            }
+            public int Second
+            {
+                get
+                {
+                    return _second;
+                }
+                set
+                {
+                    _second = value;
+                }
+            }
+            public int TimeZone
+            {
+                get
+                {
+                    return _timeZone;
+                }
+                set
+                {
+                    _timeZone = value;
+                }
+            }
+        }//параметры задачи setCCLKThread
     }
 }

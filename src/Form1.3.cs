@@ -234,31 +234,31 @@ namespace QUAREMEX
                 case 0:
                     // The interval is written under _lockGraph, the lock shared with the code that
                     // reads it for statistics.
-                    lock (this._lockGraph)
+                    lock (_lockGraph)
                     {
                         this._mainParametrStruct.TimeSpanStatisticsThread = TimeSpan.FromSeconds(1);
                     }
                     break;
                 case 1:
-                    lock (this._lockGraph)
+                    lock (_lockGraph)
                     {
                         this._mainParametrStruct.TimeSpanStatisticsThread = TimeSpan.FromSeconds(5);
                     }
                     break;
                 case 2:
-                    lock (this._lockGraph)
+                    lock (_lockGraph)
                     {
                         this._mainParametrStruct.TimeSpanStatisticsThread = TimeSpan.FromSeconds(10);
                     }
                     break;
                 case 3:
-                    lock (this._lockGraph)
+                    lock (_lockGraph)
                     {
                         this._mainParametrStruct.TimeSpanStatisticsThread = TimeSpan.FromSeconds(15);
                     }
                     break;
                 case 4:
-                    lock (this._lockGraph)
+                    lock (_lockGraph)
                     {
                         this._mainParametrStruct.TimeSpanStatisticsThread = TimeSpan.FromSeconds(30);
                     }
@@ -379,7 +379,7 @@ namespace QUAREMEX
         private void label32_MouseUp(object sender, MouseEventArgs e)
         {
             this.label32.ForeColor = Color.FromArgb(147, 214, 249);
-            lock (this._lockLog)
+            lock (_lockLog)
             {
                 // Cleared under the same lock that guards copying the log for saving, so a save
                 // never sees a half-cleared list.
@@ -405,7 +405,7 @@ namespace QUAREMEX
         private void label31_MouseUp(object sender, MouseEventArgs e)
         {
             this.label31.ForeColor = Color.FromArgb(147, 214, 249);
-            lock (this._lockLog)
+            lock (_lockLog)
             {
                 // An empty log shows a warning instead of the dialog, so an empty file is never
                 // offered for saving.
@@ -439,7 +439,7 @@ namespace QUAREMEX
             saveLogStruct.FilePath = this.saveFileDialog1.FileName;
             // The log lines are copied into a plain string array under the lock, so the background
             // writer never reads the ListBox itself.
-            lock (this._lockLog)
+            lock (_lockLog)
             {
                 saveLogStruct.LogData = new string[this.listBox1.Items.Count];
                 for (int i = 0; i < this.listBox1.Items.Count; i++)
@@ -719,7 +719,7 @@ namespace QUAREMEX
             Thread setATEThread = new Thread(new ParameterizedThreadStart(this.setATEThread));
             setATEThread.IsBackground = true;
             int ate;
-            lock (this.lockSettingsDevice)
+            lock (lockSettingsDevice)
             {
                 // The new value is derived from the stored device value, not from the checkbox
                 // tick. It is read under lockSettingsDevice because other threads write
@@ -748,7 +748,7 @@ namespace QUAREMEX
                 Thread setATEThread = new Thread(new ParameterizedThreadStart(this.setATEThread));
                 setATEThread.IsBackground = true;
                 int ate;
-                lock (this.lockSettingsDevice)
+                lock (lockSettingsDevice)
                 {
                     ate = this._deviceParametrStruct.ATE;
                 }
@@ -768,7 +768,7 @@ namespace QUAREMEX
             Thread setCLIPThread = new Thread(new ParameterizedThreadStart(this.setCLIPThread));
             setCLIPThread.IsBackground = true;
             int clip;
-            lock (this.lockSettingsDevice)
+            lock (lockSettingsDevice)
             {
                 clip = this._deviceParametrStruct.CLIP;
             }
@@ -810,7 +810,7 @@ namespace QUAREMEX
             Thread setGSMBUSYThread = new Thread(new ParameterizedThreadStart(this.setGSMBUSYThread));
             setGSMBUSYThread.IsBackground = true;
             int gsmbusy;
-            lock (this.lockSettingsDevice)
+            lock (lockSettingsDevice)
             {
                 gsmbusy = this._deviceParametrStruct.GSMBUSY;
             }
@@ -832,7 +832,7 @@ namespace QUAREMEX
                 Thread setGSMBUSYThread = new Thread(new ParameterizedThreadStart(this.setGSMBUSYThread));
                 setGSMBUSYThread.IsBackground = true;
                 int gsmbusy;
-                lock (this.lockSettingsDevice)
+                lock (lockSettingsDevice)
                 {
                     gsmbusy = this._deviceParametrStruct.GSMBUSY;
                 }
@@ -852,7 +852,7 @@ namespace QUAREMEX
             Thread setCSCBThread = new Thread(new ParameterizedThreadStart(this.setCSCBThread));
             setCSCBThread.IsBackground = true;
             int cscb;
-            lock (this.lockSettingsDevice)
+            lock (lockSettingsDevice)
             {
                 cscb = this._deviceParametrStruct.CSCB;
             }
@@ -874,7 +874,7 @@ namespace QUAREMEX
                 Thread setCSCBThread = new Thread(new ParameterizedThreadStart(this.setCSCBThread));
                 setCSCBThread.IsBackground = true;
                 int cscb;
-                lock (this.lockSettingsDevice)
+                lock (lockSettingsDevice)
                 {
                     cscb = this._deviceParametrStruct.CSCB;
                 }

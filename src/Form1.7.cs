@@ -560,7 +560,7 @@ namespace QUAREMEX
                                     {
                                         if (dataOut[0][_textLength - 3] == '\n' || dataOut[0][_textLength - 3] == '\r')
                                         {
-                                            dataOut[1] = "1";
+                                            dataOut[1] = "4";
 
                                             lock (lockBufferRead)
                                             {

@@ -519,8 +519,12 @@ namespace QUAREMEX
                         _deviceParametrStruct.IPR = ipr;
                         // The modem answers OK at the old rate and then switches, so the local
                         // port must change to the same rate before the next send, or the following
-                        // exchange cannot be read.
-                        _comPort.BaudRate = ipr;
+                        // exchange cannot be read. With the auto rate (0) the modem follows the port,
+                        // which keeps its rate.
+                        if (ipr != 0)
+                        {
+                            _comPort.BaudRate = ipr;
+                        }
                         IAsyncResult ar = SelfRefForm1.BeginInvoke(new DeviceInfoOut_Delegate(deviceInfoOutInterface));
                         ar.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                         // This is the first exchange at the new rate. A failed send here shows the

@@ -12,6 +12,94 @@ namespace QUAREMEX
     /// </summary>
     public partial class Form1 : Form
     {
+        /// <summary>
+        /// Создание формы: события потоков, параметры интерфейса и программы, начальное состояние
+        /// без подключения
+        /// </summary>
+        public Form1()
+        {
+            InitializeComponent();
+
+            SelfRefForm1 = this;
+
+            // The *Close events start signalled: closeConnectionThread waits on all of them,
+            // including those of threads that were never started.
+            _threadExit = new ManualResetEvent(false);
+            _deviceInitThreadClose = new ManualResetEvent(true);
+            _autorizationThreadClose = new ManualResetEvent(true);
+            _autorizationSuccess = new ManualResetEvent(false);
+            _autorizationFail = new ManualResetEvent(false);
+            _autorizationError = new ManualResetEvent(false);
+            _autorizationQuit = new ManualResetEvent(false);
+            _registrationThreadClose = new ManualResetEvent(true);
+            _getSettingsDeviceThreadClose = new ManualResetEvent(true);
+            _resetSettingsThreadClose = new ManualResetEvent(true);
+            _setSettingsThreadClose = new ManualResetEvent(true);
+            _statisticsThreadClose = new ManualResetEvent(true);
+            _graphDrawThreadClose = new ManualResetEvent(true);
+            _waitDrawThreadClose = new ManualResetEvent(true);
+            _inCallThreadClose = new ManualResetEvent(true);
+            _inCallTimeThreadClose = new ManualResetEvent(true);
+            _getPhoneNumberThreadClose = new ManualResetEvent(true);
+            _outCallThreadClose = new ManualResetEvent(true);
+            _ussdThreadClose = new ManualResetEvent(true);
+            _sendSMSThreadClose = new ManualResetEvent(true);
+            _readSMSThreadClose = new ManualResetEvent(true);
+            _waitSMSListThreadClose = new ManualResetEvent(true);
+            _deleteSMSThreadClose = new ManualResetEvent(true);
+            _deleteAllSMSThreadClose = new ManualResetEvent(true);
+            _newSMSThreadClose = new ManualResetEvent(true);
+            _saveThreadClose = new ManualResetEvent(true);
+            _textBoxBackColorThreadClose = new ManualResetEvent(true);
+            _comboBoxBackColorThreadClose = new ManualResetEvent(true);
+            _setCCLKBackColorThreadClose = new ManualResetEvent(true);
+            _sendSMSBackColorThreadClose = new ManualResetEvent(true);
+            _pauseActive = new ManualResetEvent(false);
+            _refreshStatDataFlag = new ManualResetEvent(false);
+            _graphRefresh = new ManualResetEvent(false);
+            _waitDrawThreadExit = new ManualResetEvent(false);
+            _waitSMSListThreadExit = new ManualResetEvent(false);
+            _inCallTimeThreadExit = new ManualResetEvent(false);
+            _newCallAnswer = new ManualResetEvent(false);
+            _buttonCallUpFlag = new ManualResetEvent(false);
+            _buttonCallDownFlag = new ManualResetEvent(false);
+
+            // The UI thread itself waits this long on a terminal send and on the call keys, so it
+            // stays short.
+            _interfaceParametrStruct.TimeAsyncResult = 500;
+            _interfaceParametrStruct.SuccessColor = Color.FromArgb(190, 240, 190);
+            _interfaceParametrStruct.ErrorColor = Color.FromArgb(255, 170, 170);
+            _interfaceParametrStruct.DefaultColor = Color.FromArgb(255, 255, 255);
+            // -1: nothing chosen yet, the boxes show their placeholder texts.
+            _interfaceParametrStruct.ComboBox1Index = -1;
+            _interfaceParametrStruct.ComboBox2Index = -1;
+            _interfaceParametrStruct.ComboBox3Index = -1;
+            _interfaceParametrStruct.ComboBox4Index = -1;
+
+            _mainParametrStruct.ApplicationPath = AppDomain.CurrentDomain.BaseDirectory;
+            _mainParametrStruct.LogPath = _mainParametrStruct.ApplicationPath;
+            _mainParametrStruct.SizeStatArray = 100;
+            _mainParametrStruct.TimeSpanStatisticsThread = TimeSpan.FromSeconds(5);
+            _mainParametrStruct.TerminalMode = checkBox5.Checked;
+
+            _bufferRead = string.Empty;
+            _comPort = new SerialPort();
+
+            textBox13.Text = "Номер получателя";
+            richTextBox1.Text = "Текст СМС";
+
+            // Клавиши телефона
+            Panel[] _keys = { panel10, panel11, panel12, panel13, panel14, panel15, panel16, panel17, panel18, panel19, panel20, panel21, panel22, panel23, panel24, panel27, panel28 };
+            string[] _keyImages = { "up", "clear", "down", "1", "2", "3", "4", "5", "6", "7", "8", "9", "star", "0", "resh", "plus", "backspace" };
+            for (int i = 0; i < _keys.Length; i++)
+            {
+                _keys[i].BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\" + _keyImages[i] + ".PNG");
+            }
+
+            refreshPortList(comboBox1);
+            resetInterface();
+        }
+
         #region ФУНКЦИИ ИНТЕРФЕЙСА
 
         /// <summary>
@@ -1003,6 +1091,300 @@ namespace QUAREMEX
 
             // Sets the caption of the form held in SelfRefForm1.
             SelfRefForm1.Text = _title;
+        }
+
+        /// <summary>
+        /// Интерфейс вывода состояния и хода подключения
+        /// </summary>
+        /// <param name="_label">Строка состояния</param>
+        /// <param name="_progressBar">Индикатор</param>
+        /// <param name="_text">Текст</param>
+        /// <param name="_value">Значение индикатора, от 0 до 47</param>
+        void progressBarInfoInterface(Label _label, ProgressBar _progressBar, string _text, int _value)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                ProgressBarInfo_Delegate _progressBarInfo_Delegate = new ProgressBarInfo_Delegate(progressBarInfoInterface);
+                Invoke(_progressBarInfo_Delegate, new object[] { _label, _progressBar, _text, _value });
+                return;
+            }
+
+            _label.Text = _text;
+            _progressBar.Value = _value;
+        }
+
+        /// <summary>
+        /// Интерфейс вывода параметров, прочитанных из устройства
+        /// </summary>
+        void deviceInfoOutInterface()
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                DeviceInfoOut_Delegate _deviceInfoOut_Delegate = new DeviceInfoOut_Delegate(deviceInfoOutInterface);
+                Invoke(_deviceInfoOut_Delegate, new object[] { });
+                return;
+            }
+
+            string[] _months = { "январь", "февраль", "март", "апрель", "май", "июнь", "июль", "август", "сентябрь", "октябрь", "ноябрь", "декабрь" };
+            RadioButton[] _iprButtons = { radioButton3, radioButton4, radioButton5, radioButton6, radioButton7, radioButton8, radioButton9 };
+            int[] _iprValues = { 4800, 9600, 19200, 38400, 57600, 115200, 0 };
+            RadioButton[] _cscsButtons = { radioButton26, radioButton25, radioButton24, radioButton23, radioButton22, radioButton21, radioButton20 };
+            string[] _cscsValues = { "IRA", "GSM", "UCS2", "HEX", "PCCP", "PCDN", "8859-1" };
+
+            // A value not read yet (-4 or empty) checks no radio button of its group and leaves
+            // its field empty.
+            lock (lockSettingsDevice)
+            {
+                label2.Text = "IMEI: " + _deviceParametrStruct.IMEI + "\nМодуль: " + _deviceParametrStruct.IdModule +
+                              "\nРевизия: " + _deviceParametrStruct.Revision + "\nОператор: " + _deviceParametrStruct.COPS +
+                              "\nСеть: " + _deviceParametrStruct.CREGLocale;
+
+                checkBox1.Checked = _deviceParametrStruct.ATE == 1;
+                checkBox2.Checked = _deviceParametrStruct.CLIP == 1;
+                checkBox3.Checked = _deviceParametrStruct.GSMBUSY == 1;
+                checkBox4.Checked = _deviceParametrStruct.CSCB == 1;
+
+                for (int i = 0; i < _iprButtons.Length; i++)
+                {
+                    _iprButtons[i].Checked = _deviceParametrStruct.IPR == _iprValues[i];
+                }
+                radioButton10.Checked = _deviceParametrStruct.ATV == 0;
+                radioButton11.Checked = _deviceParametrStruct.ATV == 1;
+                radioButton13.Checked = _deviceParametrStruct.CMGF == 0;
+                radioButton12.Checked = _deviceParametrStruct.CMGF == 1;
+                radioButton14.Checked = _deviceParametrStruct.CMEE == 0;
+                radioButton15.Checked = _deviceParametrStruct.CMEE == 1;
+                radioButton16.Checked = _deviceParametrStruct.CMEE == 2;
+                radioButton17.Checked = _deviceParametrStruct.CREGMode == 0;
+                radioButton18.Checked = _deviceParametrStruct.CREGMode == 1;
+                radioButton19.Checked = _deviceParametrStruct.CREGMode == 2;
+                for (int i = 0; i < _cscsButtons.Length; i++)
+                {
+                    _cscsButtons[i].Checked = _deviceParametrStruct.CSCS == _cscsValues[i];
+                }
+
+                textBox9.Text = _deviceParametrStruct.ATS0 < 0 ? string.Empty : _deviceParametrStruct.ATS0.ToString();
+
+                if (_deviceParametrStruct.CCLKMonts >= 1 && _deviceParametrStruct.CCLKMonts <= 12)
+                {
+                    textBox3.Text = _deviceParametrStruct.CCLKDay.ToString("00");
+                    comboBox4.Text = _months[_deviceParametrStruct.CCLKMonts - 1];
+                    textBox4.Text = _deviceParametrStruct.CCLKYear.ToString("00");
+                    textBox5.Text = _deviceParametrStruct.CCLKHour.ToString("00");
+                    textBox6.Text = _deviceParametrStruct.CCLKMinute.ToString("00");
+                    textBox7.Text = _deviceParametrStruct.CCLKSecond.ToString("00");
+                    textBox8.Text = _deviceParametrStruct.CCLKTimeZone.ToString("00");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Интерфейс доступа к вкладкам: 1 - доступна, 0 - нет
+        /// </summary>
+        /// <param name="_page1">Подключение</param>
+        /// <param name="_page2">Настройки</param>
+        /// <param name="_page3">СМС, только в текстовом режиме (CMGF = 1)</param>
+        /// <param name="_page4">Звонки</param>
+        /// <param name="_page5">Терминал</param>
+        /// <param name="_page6">Выбор шага статистики</param>
+        void pagesEnabledInterface(int _page1, int _page2, int _page3, int _page4, int _page5, int _page6)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                PagesEnabled_Delegate _pagesEnabled_Delegate = new PagesEnabled_Delegate(pagesEnabledInterface);
+                Invoke(_pagesEnabled_Delegate, new object[] { _page1, _page2, _page3, _page4, _page5, _page6 });
+                return;
+            }
+
+            label22.Enabled = _page1 == 1;
+            label20.Enabled = _page2 == 1;
+            label33.Enabled = _page3 == 1;
+            label28.Enabled = _page4 == 1;
+            label29.Enabled = _page5 == 1;
+            comboBox3.Enabled = _page6 == 1;
+        }
+
+        /// <summary>
+        /// Интерфейс вывода статистики: уровень сигнала в дБм на шкале графика и напряжение питания
+        /// </summary>
+        /// <param name="_label">Окно</param>
+        /// <param name="_level">Уровень сигнала AT+CSQ, 0..31</param>
+        /// <param name="_voltage">Напряжение, В</param>
+        void statisticsInfoInterface(Label _label, int _level, float _voltage)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                StatisticsInfo_Delegate _statisticsInfo_Delegate = new StatisticsInfo_Delegate(statisticsInfoInterface);
+                Invoke(_statisticsInfo_Delegate, new object[] { _label, _level, _voltage });
+                return;
+            }
+
+            // The graph's axis: 0 is -115 дБм, 10 is -94.7 and 20 is -74.4, 2.03 дБм a step.
+            _label.Text = "Уровень сигнала: " + (-115f + 2.03f * _level).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " дБм\n" +
+                          "Напряжение питания: " + _voltage.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " В";
+        }
+
+        /// <summary>
+        /// Интерфейс ожидания над двумя графиками
+        /// </summary>
+        void waitDrawPanelInterface(Panel _panel1, Panel _panel2, int _left1, int _left2, int _top1, int _top2, string _filePath, int _mode)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                WaitDrawPanel_Delegate _waitDrawPanel_Delegate = new WaitDrawPanel_Delegate(waitDrawPanelInterface);
+                Invoke(_waitDrawPanel_Delegate, new object[] { _panel1, _panel2, _left1, _left2, _top1, _top2, _filePath, _mode });
+                return;
+            }
+
+            waitSMSListPanelInterface(_panel1, _left1, _top1, _filePath, _mode);
+            waitSMSListPanelInterface(_panel2, _left2, _top2, _filePath, _mode);
+        }
+
+        /// <summary>
+        /// Интерфейс ввода кода SIM-карты; окно не открывается второй раз, пока открыто первое
+        /// </summary>
+        /// <param name="_title">Заголовок</param>
+        /// <param name="_text1">Подпись первого поля</param>
+        /// <param name="_text2">Подпись второго поля</param>
+        /// <param name="_newPINEnabled">Показать второе поле (новый PIN)</param>
+        void autorizationInterface(string _title, string _text1, string _text2, bool _newPINEnabled)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                Autorization_Delegate _autorization_Delegate = new Autorization_Delegate(autorizationInterface);
+                Invoke(_autorization_Delegate, new object[] { _title, _text1, _text2, _newPINEnabled });
+                return;
+            }
+
+            lock (_lockPINForm)
+            {
+                if (_interfaceParametrStruct.PINFormShow)
+                {
+                    return;
+                }
+                _interfaceParametrStruct.PINFormShow = true;
+            }
+
+            Form2 _form2 = new Form2();
+            _form2.Text = _title;
+            _form2.label2.Text = _text1;
+            _form2.label3.Text = _text2;
+            _form2.label3.Visible = _newPINEnabled;
+            _form2.panel3.Visible = _newPINEnabled;
+            _form2.panel4.Visible = _newPINEnabled;
+            _form2.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Интерфейс входящего звонка: 1 - показать, 0 - скрыть и очистить
+        /// </summary>
+        /// <param name="_mode">Режим</param>
+        void inCallInterface(int _mode)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                InCallInterface_Delegate _inCallInterface_Delegate = new InCallInterface_Delegate(inCallInterface);
+                Invoke(_inCallInterface_Delegate, new object[] { _mode });
+                return;
+            }
+
+            if (_mode == 1)
+            {
+                panel30.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\up.PNG");
+                panel31.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\down.PNG");
+                panel30.Enabled = true;
+                panel31.Enabled = true;
+                textBox12.Text = "Входящий вызов";
+                panel29.BringToFront();
+                panel29.Visible = true;
+            }
+            else
+            {
+                panel29.Visible = false;
+                textBox11.Text = string.Empty;
+                textBox12.Text = string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Интерфейс исходящего звонка и USSD: 0 - начало, 1 - окончание с результатом
+        /// </summary>
+        /// <param name="_text">Результат</param>
+        /// <param name="_mode">Режим</param>
+        void outCallallInterface(string _text, int _mode)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                OutCallInterface_Delegate _outCallInterface_Delegate = new OutCallInterface_Delegate(outCallallInterface);
+                Invoke(_outCallInterface_Delegate, new object[] { _text, _mode });
+                return;
+            }
+
+            label26.Text = "Статус: " + _text;
+
+            // panel12_MouseUp disables the hang-up key while a call runs; it is usable again at
+            // the end.
+            if (_mode == 1)
+            {
+                panel12.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\down.PNG");
+                panel12.Enabled = true;
+            }
+        }
+
+        /// <summary>
+        /// Интерфейс смены цвета полей часов
+        /// </summary>
+        /// <param name="_color">Цвет</param>
+        void setCCLKInterface(Color _color)
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                SetCCLK_Delegate _setCCLK_Delegate = new SetCCLK_Delegate(setCCLKInterface);
+                Invoke(_setCCLK_Delegate, new object[] { _color });
+                return;
+            }
+
+            textBox3.BackColor = _color;
+            comboBox4.BackColor = _color;
+            textBox4.BackColor = _color;
+            textBox5.BackColor = _color;
+            textBox6.BackColor = _color;
+            textBox7.BackColor = _color;
+            textBox8.BackColor = _color;
+        }
+
+        /// <summary>
+        /// Интерфейс возврата окна в состояние без подключения
+        /// </summary>
+        void resetInterface()
+        {
+            if (SelfRefForm1.InvokeRequired)
+            {
+                ResetInterface_Delegate _resetInterface_Delegate = new ResetInterface_Delegate(resetInterface);
+                Invoke(_resetInterface_Delegate, new object[] { });
+                return;
+            }
+
+            label1.Text = "Подключить";
+            comboBox1.Enabled = comboBox2.Enabled = checkBox5.Enabled = groupBox1.Enabled = true;
+            textBox1.Enabled = label30.Enabled = false;
+            pagesEnabledInterface(1, 0, 0, 0, 1, 1);
+            inCallInterface(0);
+
+            // A code dialog left open by the stopped initialisation is closed.
+            lock (_lockPINForm)
+            {
+                _interfaceParametrStruct.PINFormShow = false;
+            }
+            if (Form2.SelfRefForm2 != null && Form2.SelfRefForm2.Visible)
+            {
+                Form2.SelfRefForm2.Close();
+            }
+
+            label4.Text = "Подключение не установлено";
+            progressBar1.Value = progressBar1.Minimum;
+            Text = Text.Replace("[Подключен]", "[Не подключен]");
+            showConnectionPage();
         }
         #endregion
 

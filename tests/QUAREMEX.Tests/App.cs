@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using QUAREMEX.Stubs;
+using Xunit;
+
+namespace QUAREMEX.Tests
+{
+    /// <summary>
+    /// Form1 as Program starts it, on a UI thread of its own, with a new device behind the port.
+    /// The test drives it through the form's own handlers and reads its controls.
+    /// </summary>
+    public sealed class App : IDisposable
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        public Form1 Form { get; private set; }
+        internal GsmModem Modem { get; private set; }
+
+        static App()
+        {
+            // The test host names the test folder without the closing separator that the program,
+            // like a started .exe, takes for granted.
+            string _base = AppDomain.CurrentDomain.BaseDirectory;
+            if (!_base.EndsWith("/"))
+            {
+                AppDomainSetup _setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", Members).GetValue(AppDomain.CurrentDomain);
+                _setup.ApplicationBase = _base + "/";
+            }
+        }
+
+        private Exception _failure;
+
+        public App(string pin = null)
+        {
+            Modem = GsmModem.Device = new GsmModem(pin);
+            ManualResetEvent _shown = new ManualResetEvent(false);
+            ThreadExceptionEventHandler _onFailure = (s, e) => _failure = e.Exception;
+            Thread _ui = new Thread(() =>
+            {
+                Application.ThreadException += _onFailure;
+                try
+                {
+                    Application.EnableVisualStyles();
+                    Form = new Form1();
+                    Form.Shown += (s, e) => _shown.Set();
+                    Application.Run(Form);
+                }
+                catch (Exception ex)
+                {
+                    _failure = ex;
+                    _shown.Set();
+                }
+                finally
+                {
+                    Application.ThreadException -= _onFailure;
+                }
+            });
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.IsBackground = true;
+            _ui.Start();
+            Assert.True(_shown.WaitOne(TimeSpan.FromSeconds(30)), "the main window did not open");
+            Assert.Null(_failure);
+        }
+
+        public T Ui<T>(Func<T> read)
+        {
+            return (T)Form.Invoke(read);
+        }
+
+        public void Ui(Action act)
+        {
+            Form.Invoke(act);
+        }
+
+        /// <summary>A control or other field of Form1, by its name in the code.</summary>
+        public T Get<T>(string name)
+        {
+            return (T)typeof(Form1).GetField(name, Members).GetValue(Form);
+        }
+
+        public string Text(string control)
+        {
+            return Ui(() => Get<Control>(control).Text);
+        }
+
+        public bool Enabled(string control)
+        {
+            return Ui(() => Get<Control>(control).Enabled);
+        }
+
+        /// <summary>
+        /// Runs Form1's own handler, e.g. "label1_MouseUp", on the UI thread, as an event would;
+        /// returns once it has ended or opened a modal window.
+        /// </summary>
+        public void Handle(string handler, EventArgs e = null, object sender = null)
+        {
+            Post(sender ?? Form, typeof(Form1).GetMethod(handler, Members), e);
+        }
+
+        /// <summary>The same for a handler of another form, such as Form2.</summary>
+        public void Post(object target, MethodInfo handler, EventArgs e)
+        {
+            Form.BeginInvoke(new Action(() => handler.Invoke(handler.DeclaringType == typeof(Form1) ? Form : target, new[] { target, e ?? EventArgs.Empty })));
+            Ui(() => { });
+        }
+
+        /// <summary>A mouse click on a link label or key panel: its MouseDown, then MouseUp.</summary>
+        public void Click(string control)
+        {
+            MouseEventArgs _e = new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0);
+            if (typeof(Form1).GetMethod(control + "_MouseDown", Members) != null)
+            {
+                Handle(control + "_MouseDown", _e);
+            }
+            Handle(control + "_MouseUp", _e);
+        }
+
+        /// <summary>A key pressed and released with the form in front (KeyPreview).</summary>
+        public void Key(Keys key)
+        {
+            Handle("Form1_KeyDown", new KeyEventArgs(key));
+            Handle("Form1_KeyUp", new KeyEventArgs(key));
+        }
+
+        public void Enter(string textBox)
+        {
+            Handle(textBox + "_KeyPress", new KeyPressEventArgs('\r'));
+        }
+
+        public void Set(string control, string text)
+        {
+            Ui(() => Get<Control>(control).Text = text);
+        }
+
+        /// <summary>A private method of Form1, called on the UI thread.</summary>
+        public object Call(string method, params object[] args)
+        {
+            return Ui(() => typeof(Form1).GetMethod(method, Members).Invoke(Form, args));
+        }
+
+        /// <summary>The terminal log, one line a row.</summary>
+        public string Log()
+        {
+            return Ui(() => string.Join("\n", Get<ListBox>("listBox1").Items.Cast<object>()));
+        }
+
+        public static void WaitFor(Func<bool> condition, string what, int seconds = 20)
+        {
+            DateTime _end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < _end, "timed out waiting for " + what);
+                Thread.Sleep(50);
+            }
+        }
+
+        public void WaitText(string control, string text, int seconds = 20)
+        {
+            WaitFor(() => Text(control) == text, control + " = \"" + text + "\" (it is \"" + Text(control) + "\")", seconds);
+        }
+
+        /// <summary>
+        /// Waits for a message box, from the UI thread or a worker, answers it and returns its text.
+        /// </summary>
+        public string MessageBox(DialogResult answer = DialogResult.OK, int seconds = 20)
+        {
+            Form _box = null;
+            WaitFor(() => (_box = Boxes().FirstOrDefault()) != null, "a message box", seconds);
+            string _text = (string)_box.GetType().GetField("msgbox_text", Members).GetValue(_box);
+            _box.Invoke(new Action(() => _box.DialogResult = answer));
+            WaitFor(() => !Boxes().Contains(_box), "the message box to close");
+            return _text;
+        }
+
+        public Form[] Boxes()
+        {
+            return Ui(() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray());
+        }
+
+        /// <summary>The SIM code dialog, once it is open.</summary>
+        public Form2 CodeDialog(int seconds = 20)
+        {
+            Form2 _dialog = null;
+            WaitFor(() => (_dialog = Ui(() => Application.OpenForms.OfType<Form2>().FirstOrDefault(f => f.Visible))) != null, "the SIM code dialog", seconds);
+            return _dialog;
+        }
+
+        /// <summary>Connects as a user does: port and rate chosen, then "Подключить".</summary>
+        public void Connect(string rate = "115200")
+        {
+            Ui(() => Get<ComboBox>("comboBox1").SelectedIndex = 0);
+            Ui(() => Get<ComboBox>("comboBox2").SelectedItem = rate);
+            Click("label1");
+        }
+
+        /// <summary>
+        /// Connects to a device already started (no AT+START) and waits until it is ready.
+        /// </summary>
+        public void ConnectReady()
+        {
+            Ui(() => Get<RadioButton>("radioButton1").Checked = true);
+            Connect();
+            WaitText("label4", "Инициализация устройства окончена, устройство готово к работе", 40);
+            WaitFor(() => Enabled("label20"), "the pages enabled");
+        }
+
+        public void Dispose()
+        {
+            foreach (Form _box in Boxes())
+            {
+                _box.Invoke(new Action(_box.Close));
+            }
+            if (!Form.IsDisposed)
+            {
+                Form.BeginInvoke(new Action(() =>
+                {
+                    foreach (Form2 _dialog in Application.OpenForms.OfType<Form2>().ToArray())
+                    {
+                        _dialog.Close();
+                    }
+                    Form.Close();
+                }));
+            }
+            Assert.Null(_failure);
+        }
+    }
+}
