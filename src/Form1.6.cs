@@ -796,14 +796,16 @@ namespace QUAREMEX
             Int32 state = 0;
             Int32 length = _data.Length;
 
-            // The last ':' in the string is tried first.
+            // The last ':' in the string is tried first; each ':' is a fresh attempt, and a comma
+            // in the body (state 4) is text, not a field separator.
             for (int i = length - 1; i >= 0; i--)
                 {
                 if (_data[i] == ':')
                     {
+                    state = 0;
                     for (int j = i + 1; j < length; j++)
                         {
-                        if (_data[j] == ',')
+                        if (state < 4 && _data[j] == ',')
                             {
                             state += (Int32)1;
                             if (state == 1 || state == 3)

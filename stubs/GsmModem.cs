@@ -37,7 +37,7 @@ namespace QUAREMEX.Stubs
 
         private readonly object _lock = new object();
         private readonly Queue<KeyValuePair<string, int>> _input = new Queue<KeyValuePair<string, int>>();
-        private readonly Queue<Func<List<string>>> _notices = new Queue<Func<List<string>>>();
+        private readonly Queue<KeyValuePair<DateTime, Func<List<string>>>> _notices = new Queue<KeyValuePair<DateTime, Func<List<string>>>>();
         private readonly StringBuilder _line = new StringBuilder();
         private readonly Random _random = new Random();
         private SerialPort _port;
@@ -176,9 +176,13 @@ namespace QUAREMEX.Stubs
             }
         }
 
-        private void Notify(Func<List<string>> notice)
+        /// <summary>
+        /// Queues a notice of the network's, to be sent once the line is quiet and, for an answer
+        /// that the network takes time over, not before the delay has passed.
+        /// </summary>
+        private void Notify(Func<List<string>> notice, int delayMilliseconds = 0)
         {
-            _notices.Enqueue(notice);
+            _notices.Enqueue(new KeyValuePair<DateTime, Func<List<string>>>(DateTime.Now.AddMilliseconds(delayMilliseconds), notice));
             Monitor.PulseAll(_lock);
         }
 
@@ -245,27 +249,28 @@ namespace QUAREMEX.Stubs
                             _chunks = Process(_item.Key);
                             break;
                         }
-                        if (_notices.Count > 0 && _line.Length == 0 && !_smsPrompt && DateTime.Now - _lastActivity >= Quiet)
+                        if (_notices.Count > 0 && _line.Length == 0 && !_smsPrompt && DateTime.Now - _lastActivity >= Quiet &&
+                            DateTime.Now >= _notices.Peek().Key)
                         {
                             _rate = _ipr != 0 ? _ipr : _lastRate;
-                            _chunks = _notices.Dequeue()();
+                            _chunks = _notices.Dequeue().Value();
                             break;
                         }
                         Monitor.Wait(_lock, 50);
                     }
                     _target = _port;
-                    _lastActivity = DateTime.Now;
                 }
+                // What goes out while no port is open is lost, and keeps the line no busier.
                 if (_target != null)
                 {
                     foreach (string _chunk in _chunks)
                     {
                         _target.Deliver(_chunk, _rate);
                     }
-                }
-                lock (_lock)
-                {
-                    _lastActivity = DateTime.Now;
+                    lock (_lock)
+                    {
+                        _lastActivity = DateTime.Now;
+                    }
                 }
             }
         }
@@ -516,7 +521,7 @@ namespace QUAREMEX.Stubs
                 int _request = ++_ussdRequest;
                 string _text = "Ответ на запрос " + m.Groups[1].Value;
                 Notify(() => _request != _ussdRequest ? new List<string>() :
-                             new List<string> { Info("+CUSD: 0,\"" + Ucs2(_text) + "\",72") });
+                             new List<string> { Info("+CUSD: 0,\"" + Ucs2(_text) + "\",72") }, 2000);
                 return Ok();
             }
             if (u == "AT+CUSD=2")

@@ -66,14 +66,24 @@ namespace QUAREMEX.Tests
             Assert.Null(_failure);
         }
 
+        /// <summary>
+        /// Runs on the UI thread and returns what it read; fails, rather than hangs, when the UI
+        /// thread does not come to it.
+        /// </summary>
         public T Ui<T>(Func<T> read)
         {
-            return (T)Form.Invoke(read);
+            IAsyncResult _call = Form.BeginInvoke(read);
+            Assert.True(_call.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(30)), "the UI thread did not answer");
+            return (T)Form.EndInvoke(_call);
         }
 
         public void Ui(Action act)
         {
-            Form.Invoke(act);
+            Ui<object>(() =>
+            {
+                act();
+                return null;
+            });
         }
 
         /// <summary>A control or other field of Form1, by its name in the code.</summary>
@@ -176,16 +186,20 @@ namespace QUAREMEX.Tests
             return _text;
         }
 
-        public Form[] Boxes()
+        /// <summary>
+        /// The open message boxes, read without the UI thread, which a worker may keep waiting while
+        /// its own message box is open.
+        /// </summary>
+        public static Form[] Boxes()
         {
-            return Ui(() => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray());
+            return Application.OpenForms.Cast<Form>().ToArray().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
         }
 
         /// <summary>The SIM code dialog, once it is open.</summary>
         public Form2 CodeDialog(int seconds = 20)
         {
             Form2 _dialog = null;
-            WaitFor(() => (_dialog = Ui(() => Application.OpenForms.OfType<Form2>().FirstOrDefault(f => f.Visible))) != null, "the SIM code dialog", seconds);
+            WaitFor(() => (_dialog = Application.OpenForms.Cast<Form>().ToArray().OfType<Form2>().FirstOrDefault(f => f.Visible)) != null, "the SIM code dialog", seconds);
             return _dialog;
         }
 
@@ -208,14 +222,31 @@ namespace QUAREMEX.Tests
             WaitFor(() => Enabled("label20"), "the pages enabled");
         }
 
+        /// <summary>
+        /// Waits until the form's worker threads have ended: each signals its *Close event then.
+        /// </summary>
+        private void Settle(params string[] running)
+        {
+            foreach (FieldInfo _field in typeof(Form1).GetFields(Members))
+            {
+                if (_field.FieldType == typeof(ManualResetEvent) && _field.Name.EndsWith("Close") && !running.Contains(_field.Name))
+                {
+                    ManualResetEvent _event = (ManualResetEvent)_field.GetValue(Form);
+                    WaitFor(() => _event.WaitOne(0), _field.Name + " (the thread to end)", 30);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Closes the window as a user does, once the jobs' threads have ended, so that none of them
+        /// reaches the next test's window through Form1.SelfRefForm1; message boxes that come up
+        /// meanwhile are closed too.
+        /// </summary>
         public void Dispose()
         {
-            foreach (Form _box in Boxes())
-            {
-                _box.Invoke(new Action(_box.Close));
-            }
             if (!Form.IsDisposed)
             {
+                Settle("_statisticsThreadClose", "_graphDrawThreadClose", "_waitDrawThreadClose");
                 Form.BeginInvoke(new Action(() =>
                 {
                     foreach (Form2 _dialog in Application.OpenForms.OfType<Form2>().ToArray())
@@ -224,7 +255,16 @@ namespace QUAREMEX.Tests
                     }
                     Form.Close();
                 }));
+                WaitFor(() =>
+                {
+                    foreach (Form _box in Boxes())
+                    {
+                        _box.BeginInvoke(new Action(_box.Close));
+                    }
+                    return Form.IsDisposed;
+                }, "the window closed");
             }
+            Settle();
             Assert.Null(_failure);
         }
     }
