@@ -660,23 +660,24 @@ namespace QUAREMEX.Stubs
             return Array.IndexOf(_codes, code) + "\r";
         }
 
+        /// <summary>
+        /// An equipment error: ERROR while AT+CMEE is 0, else +CME ERROR with a code (1) or a text (2).
+        /// </summary>
         private List<string> Error(int code)
-        {
-            return ErrorOf("+CME ERROR: ", code);
-        }
-
-        private List<string> SmsError(int code)
-        {
-            return ErrorOf("+CMS ERROR: ", code);
-        }
-
-        private List<string> ErrorOf(string prefix, int code)
         {
             if (_cmee == 0)
             {
                 return new List<string> { Result("ERROR") };
             }
-            return new List<string> { Info(prefix + (_cmee == 1 ? code.ToString() : ErrorTexts[code])) };
+            return new List<string> { Info("+CME ERROR: " + (_cmee == 1 ? code.ToString() : ErrorTexts[code])) };
+        }
+
+        /// <summary>
+        /// A message service error is always +CMS ERROR, with a text only while AT+CMEE is 2.
+        /// </summary>
+        private List<string> SmsError(int code)
+        {
+            return new List<string> { Info("+CMS ERROR: " + (_cmee == 2 ? ErrorTexts[code] : code.ToString())) };
         }
 
         private string Clock()

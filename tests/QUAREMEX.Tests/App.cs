@@ -255,14 +255,17 @@ namespace QUAREMEX.Tests
                     }
                     Form.Close();
                 }));
-                WaitFor(() =>
+                DateTime _end = DateTime.Now.AddSeconds(20);
+                while (!Form.IsDisposed && _failure == null)
                 {
                     foreach (Form _box in Boxes())
                     {
                         _box.BeginInvoke(new Action(_box.Close));
                     }
-                    return Form.IsDisposed;
-                }, "the window closed");
+                    Assert.True(DateTime.Now < _end, "timed out waiting for the window to close; open: " +
+                                string.Join(", ", Application.OpenForms.Cast<Form>().ToArray().Select(f => f.GetType().Name + " \"" + f.Text + "\"")));
+                    Thread.Sleep(50);
+                }
             }
             Settle();
             Assert.Null(_failure);
