@@ -1371,14 +1371,10 @@ namespace QUAREMEX
             pagesEnabledInterface(1, 0, 0, 0, 1, 1);
             inCallInterface(0);
 
-            // A code dialog left open by the stopped initialisation is closed.
+            // A code dialog left open by a stopped initialisation does not keep the next one away.
             lock (_lockPINForm)
             {
                 _interfaceParametrStruct.PINFormShow = false;
-            }
-            if (Form2.SelfRefForm2 != null && Form2.SelfRefForm2.Visible)
-            {
-                Form2.SelfRefForm2.Close();
             }
 
             label4.Text = "Подключение не установлено";

@@ -108,13 +108,13 @@ namespace QUAREMEX.Tests
         /// </summary>
         public void Handle(string handler, EventArgs e = null, object sender = null)
         {
-            Post(sender ?? Form, typeof(Form1).GetMethod(handler, Members), e);
+            Post(Form, sender ?? Form, typeof(Form1).GetMethod(handler, Members), e);
         }
 
         /// <summary>The same for a handler of another form, such as Form2.</summary>
-        public void Post(object target, MethodInfo handler, EventArgs e)
+        public void Post(object form, object sender, MethodInfo handler, EventArgs e)
         {
-            Form.BeginInvoke(new Action(() => handler.Invoke(handler.DeclaringType == typeof(Form1) ? Form : target, new[] { target, e ?? EventArgs.Empty })));
+            Form.BeginInvoke(new Action(() => handler.Invoke(form, new[] { sender, e ?? EventArgs.Empty })));
             Ui(() => { });
         }
 

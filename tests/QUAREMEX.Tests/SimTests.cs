@@ -12,7 +12,7 @@ namespace QUAREMEX.Tests
                 dialog.textBox1.Text = code;
                 dialog.textBox2.Text = newPin ?? string.Empty;
             });
-            app.Post(dialog, typeof(Form2).GetMethod("label1_MouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic),
+            app.Post(dialog, dialog, typeof(Form2).GetMethod("label1_MouseUp", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic),
                      new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
         }
 
