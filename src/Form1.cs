@@ -1125,7 +1125,6 @@ namespace QUAREMEX
                 return;
             }
 
-            string[] _months = { "январь", "февраль", "март", "апрель", "май", "июнь", "июль", "август", "сентябрь", "октябрь", "ноябрь", "декабрь" };
             RadioButton[] _iprButtons = { radioButton3, radioButton4, radioButton5, radioButton6, radioButton7, radioButton8, radioButton9 };
             int[] _iprValues = { 4800, 9600, 19200, 38400, 57600, 115200, 0 };
             RadioButton[] _cscsButtons = { radioButton26, radioButton25, radioButton24, radioButton23, radioButton22, radioButton21, radioButton20 };
@@ -1168,7 +1167,7 @@ namespace QUAREMEX
                 if (_deviceParametrStruct.CCLKMonts >= 1 && _deviceParametrStruct.CCLKMonts <= 12)
                 {
                     textBox3.Text = _deviceParametrStruct.CCLKDay.ToString("00");
-                    comboBox4.Text = _months[_deviceParametrStruct.CCLKMonts - 1];
+                    comboBox4.Text = comboBox4.Items[_deviceParametrStruct.CCLKMonts - 1].ToString();
                     textBox4.Text = _deviceParametrStruct.CCLKYear.ToString("00");
                     textBox5.Text = _deviceParametrStruct.CCLKHour.ToString("00");
                     textBox6.Text = _deviceParametrStruct.CCLKMinute.ToString("00");

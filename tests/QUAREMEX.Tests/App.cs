@@ -158,6 +158,14 @@ namespace QUAREMEX.Tests
             return Ui(() => string.Join("\n", Get<ListBox>("listBox1").Items.Cast<object>()));
         }
 
+        /// <summary>The log from the last line that names the command on, or null.</summary>
+        public string LastReply(string command)
+        {
+            string _log = Log();
+            int _at = _log.LastIndexOf(command);
+            return _at < 0 ? null : _log.Substring(_at);
+        }
+
         public static void WaitFor(Func<bool> condition, string what, int seconds = 20)
         {
             DateTime _end = DateTime.Now.AddSeconds(seconds);

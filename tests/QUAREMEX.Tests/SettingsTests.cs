@@ -29,13 +29,6 @@ namespace QUAREMEX.Tests
             return values.GetType().GetProperty(name).GetValue(values);
         }
 
-        private static string LastReply(App app, string command)
-        {
-            string log = app.Log();
-            int at = log.LastIndexOf(command);
-            return at < 0 ? null : log.Substring(at);
-        }
-
         [Fact]
         public void Check_box_toggles_the_device_setting()
         {
@@ -46,10 +39,10 @@ namespace QUAREMEX.Tests
                 Assert.True(Checked(app, "checkBox2"));
                 app.Handle("checkBox2_MouseClick", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
                 App.WaitFor(() => !Checked(app, "checkBox2"), "AT+CLIP off shown");
-                Assert.Contains("OK", LastReply(app, "AT+CLIP=0"));
+                Assert.Contains("OK", app.LastReply("AT+CLIP=0"));
                 app.Handle("checkBox2_KeyPress", new KeyPressEventArgs('\r'));
                 App.WaitFor(() => Checked(app, "checkBox2"), "AT+CLIP on shown");
-                Assert.Contains("OK", LastReply(app, "AT+CLIP=1"));
+                Assert.Contains("OK", app.LastReply("AT+CLIP=1"));
             }
         }
 
@@ -102,14 +95,14 @@ namespace QUAREMEX.Tests
                 app.ConnectReady();
                 app.Click("label20");
                 app.Ui(() => app.Get<RadioButton>("radioButton16").Checked = true);
-                App.WaitFor(() => (LastReply(app, "AT+CMEE=2") ?? "").Contains("OK"), "CMEE 2 set");
+                App.WaitFor(() => (app.LastReply("AT+CMEE=2") ?? "").Contains("OK"), "CMEE 2 set");
                 app.Click("label11");
                 Assert.Equal("Настройки сброшены в значения по умолчанию", app.MessageBox());
                 App.WaitFor(() => Checked(app, "radioButton14"), "CMEE 0 shown");
                 App.WaitFor(() => app.Enabled("panel6") && app.Enabled("label33"), "the page enabled again");
 
                 app.Ui(() => app.Get<RadioButton>("radioButton24").Checked = true);
-                App.WaitFor(() => (LastReply(app, "AT+CSCS=\"UCS2\"") ?? "").Contains("OK"), "UCS2 set");
+                App.WaitFor(() => (app.LastReply("AT+CSCS=\"UCS2\"") ?? "").Contains("OK"), "UCS2 set");
                 app.Click("label10");
                 Assert.Equal("Настройки сброшены до заводских значений", app.MessageBox());
                 App.WaitFor(() => Checked(app, "radioButton26"), "IRA shown");
@@ -176,7 +169,7 @@ namespace QUAREMEX.Tests
                 app.Set("textBox8", "03");
                 app.Click("label13");
                 App.WaitFor(() => Back(app, "textBox5") == Success, "the clock's success colour");
-                Assert.Contains("OK", LastReply(app, "AT+CCLK=\"21/03/05,10:20:30+03\""));
+                Assert.Contains("OK", app.LastReply("AT+CCLK=\"21/03/05,10:20:30+03\""));
                 // The device's clock runs on from the time set: read back after a reset.
                 App.WaitFor(() => Back(app, "textBox5") == White, "the colour back");
                 app.Click("label11");

@@ -124,7 +124,7 @@ namespace QUAREMEX.Tests
                 // The modem is switched to a fixed rate behind the program's back.
                 app.Set("textBox1", "AT+IPR=9600");
                 app.Enter("textBox1");
-                App.WaitFor(() => app.Log().Substring(app.Log().LastIndexOf("AT+IPR=9600")).Contains("OK"), "the modem's OK");
+                App.WaitFor(() => (app.LastReply("AT+IPR=9600") ?? "").Contains("OK"), "the modem's OK");
                 app.Click("label22");
                 app.Ui(() => app.Get<ComboBox>("comboBox3").SelectedIndex = 0);
                 Assert.Equal("Устройство не отвечает", app.MessageBox(DialogResult.OK, 30));

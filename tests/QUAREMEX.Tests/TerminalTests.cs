@@ -19,7 +19,7 @@ namespace QUAREMEX.Tests
                 Assert.Contains("Открытие терминала, работа с устройством приостановлена", app.Log());
                 app.Set("textBox1", "AT+CSQ");
                 app.Enter("textBox1");
-                App.WaitFor(() => app.Log().Substring(app.Log().LastIndexOf("AT+CSQ")).Contains("+CSQ:"), "the reply in the log");
+                App.WaitFor(() => (app.LastReply("AT+CSQ") ?? "").Contains("+CSQ:"), "the reply in the log");
 
                 // Save: the dialog proposes log__HH-MM-SS_DD-MM-YYYY.txt; the user names a file.
                 string path = Path.Combine(Path.GetTempPath(), "terminal-" + Guid.NewGuid().ToString("N") + ".txt");
