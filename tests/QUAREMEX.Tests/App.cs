@@ -200,14 +200,30 @@ namespace QUAREMEX.Tests
         /// </summary>
         public static Form[] Boxes()
         {
-            return Application.OpenForms.Cast<Form>().ToArray().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
+            return OpenForms().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
+        }
+
+        /// <summary>Application.OpenForms, read again when the UI thread changes it meanwhile.</summary>
+        public static Form[] OpenForms()
+        {
+            while (true)
+            {
+                try
+                {
+                    return Application.OpenForms.Cast<Form>().ToArray();
+                }
+                catch (InvalidOperationException)
+                {
+                    Thread.Sleep(10);
+                }
+            }
         }
 
         /// <summary>The SIM code dialog, once it is open.</summary>
         public Form2 CodeDialog(int seconds = 20)
         {
             Form2 _dialog = null;
-            WaitFor(() => (_dialog = Application.OpenForms.Cast<Form>().ToArray().OfType<Form2>().FirstOrDefault(f => f.Visible)) != null, "the SIM code dialog", seconds);
+            WaitFor(() => (_dialog = OpenForms().OfType<Form2>().FirstOrDefault(f => f.Visible)) != null, "the SIM code dialog", seconds);
             return _dialog;
         }
 
@@ -271,7 +287,7 @@ namespace QUAREMEX.Tests
                         _box.BeginInvoke(new Action(_box.Close));
                     }
                     Assert.True(DateTime.Now < _end, "timed out waiting for the window to close; open: " +
-                                string.Join(", ", Application.OpenForms.Cast<Form>().ToArray().Select(f => f.GetType().Name + " \"" + f.Text + "\"")));
+                                string.Join(", ", OpenForms().Select(f => f.GetType().Name + " \"" + f.Text + "\"")));
                     Thread.Sleep(50);
                 }
             }

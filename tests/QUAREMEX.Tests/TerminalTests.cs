@@ -26,7 +26,7 @@ namespace QUAREMEX.Tests
                 app.Click("label31");
                 SaveFileDialog dialog = app.Get<SaveFileDialog>("saveFileDialog1");
                 Assert.Matches(@"log__\d\d-\d\d-\d\d_\d\d-\d\d-\d{4}\.txt$", dialog.FileName);
-                App.WaitFor(() => Application.OpenForms.Cast<Form>().ToArray().Any(f => f.GetType().Name == "DialogForm"), "the save dialog");
+                App.WaitFor(() => App.OpenForms().Any(f => f.GetType().Name == "DialogForm"), "the save dialog");
                 app.Ui(() =>
                 {
                     BindingFlags fields = BindingFlags.Instance | BindingFlags.NonPublic;
