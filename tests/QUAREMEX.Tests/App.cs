@@ -10,8 +10,10 @@ using Xunit;
 namespace QUAREMEX.Tests
 {
     /// <summary>
-    /// Form1 as Program starts it, on a UI thread of its own, with a new device behind the port.
-    /// The test drives it through the form's own handlers and reads its controls.
+    /// Form1 as Program starts it, with a new device behind the port, on the one UI thread that all
+    /// tests share, as the program has one: under Mono, two threads that read the X events at once
+    /// can leave a list box's scrolling waiting for ever. The test drives the form through its own
+    /// handlers and reads its controls.
     /// </summary>
     public sealed class App : IDisposable
     {
@@ -19,6 +21,9 @@ namespace QUAREMEX.Tests
 
         public Form1 Form { get; private set; }
         internal GsmModem Modem { get; private set; }
+
+        private static readonly Control UiThread;
+        private static App _current;
 
         static App()
         {
@@ -30,6 +35,23 @@ namespace QUAREMEX.Tests
                 AppDomainSetup _setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", Members).GetValue(AppDomain.CurrentDomain);
                 _setup.ApplicationBase = _base + "/";
             }
+
+            ManualResetEvent _ready = new ManualResetEvent(false);
+            Control _ui = null;
+            Thread _thread = new Thread(() =>
+            {
+                Application.ThreadException += (s, e) => _current._failure = e.Exception;
+                Application.EnableVisualStyles();
+                _ui = new Control();
+                IntPtr _handle = _ui.Handle;
+                _ready.Set();
+                Application.Run();
+            });
+            _thread.SetApartmentState(ApartmentState.STA);
+            _thread.IsBackground = true;
+            _thread.Start();
+            _ready.WaitOne();
+            UiThread = _ui;
         }
 
         private Exception _failure;
@@ -37,31 +59,22 @@ namespace QUAREMEX.Tests
         public App(string pin = null)
         {
             Modem = GsmModem.Device = new GsmModem(pin);
+            _current = this;
             ManualResetEvent _shown = new ManualResetEvent(false);
-            ThreadExceptionEventHandler _onFailure = (s, e) => _failure = e.Exception;
-            Thread _ui = new Thread(() =>
+            UiThread.BeginInvoke(new Action(() =>
             {
-                Application.ThreadException += _onFailure;
                 try
                 {
-                    Application.EnableVisualStyles();
                     Form = new Form1();
                     Form.Shown += (s, e) => _shown.Set();
-                    Application.Run(Form);
+                    Form.Show();
                 }
                 catch (Exception ex)
                 {
                     _failure = ex;
                     _shown.Set();
                 }
-                finally
-                {
-                    Application.ThreadException -= _onFailure;
-                }
-            });
-            _ui.SetApartmentState(ApartmentState.STA);
-            _ui.IsBackground = true;
-            _ui.Start();
+            }));
             Assert.True(_shown.WaitOne(TimeSpan.FromSeconds(30)), "the main window did not open");
             Assert.Null(_failure);
         }
@@ -264,35 +277,52 @@ namespace QUAREMEX.Tests
         /// <summary>
         /// Closes the window as a user does, once the jobs' threads have ended, so that none of them
         /// reaches the next test's window through Form1.SelfRefForm1; message boxes that come up
-        /// meanwhile are closed too.
+        /// meanwhile are closed too. The window is closed even when a thread does not end, so that
+        /// it stays behind for no later test.
         /// </summary>
         public void Dispose()
         {
-            if (!Form.IsDisposed)
+            try
             {
-                Settle("_statisticsThreadClose", "_graphDrawThreadClose", "_waitDrawThreadClose");
-                Form.BeginInvoke(new Action(() =>
+                if (!Form.IsDisposed)
                 {
-                    foreach (Form2 _dialog in Application.OpenForms.OfType<Form2>().ToArray())
-                    {
-                        _dialog.Close();
-                    }
-                    Form.Close();
-                }));
-                DateTime _end = DateTime.Now.AddSeconds(20);
-                while (!Form.IsDisposed && _failure == null)
-                {
-                    foreach (Form _box in Boxes())
-                    {
-                        _box.BeginInvoke(new Action(_box.Close));
-                    }
-                    Assert.True(DateTime.Now < _end, "timed out waiting for the window to close; open: " +
-                                string.Join(", ", OpenForms().Select(f => f.GetType().Name + " \"" + f.Text + "\"")));
-                    Thread.Sleep(50);
+                    Settle("_statisticsThreadClose", "_graphDrawThreadClose", "_waitDrawThreadClose");
                 }
+            }
+            finally
+            {
+                Close();
             }
             Settle();
             Assert.Null(_failure);
+        }
+
+        private void Close()
+        {
+            if (Form.IsDisposed)
+            {
+                return;
+            }
+            Form.BeginInvoke(new Action(() =>
+            {
+                foreach (Form2 _dialog in Application.OpenForms.OfType<Form2>().ToArray())
+                {
+                    _dialog.Close();
+                }
+                Form.Close();
+            }));
+            // closeConnectionThread, run by FormClosing, waits up to a second for each of its threads.
+            DateTime _end = DateTime.Now.AddSeconds(40);
+            while (!Form.IsDisposed && _failure == null)
+            {
+                foreach (Form _box in Boxes())
+                {
+                    _box.BeginInvoke(new Action(_box.Close));
+                }
+                Assert.True(DateTime.Now < _end, "timed out waiting for the window to close; open: " +
+                            string.Join(", ", OpenForms().Select(f => f.GetType().Name + " \"" + f.Text + "\"")));
+                Thread.Sleep(50);
+            }
         }
     }
 }

@@ -138,6 +138,7 @@ namespace QUAREMEX.Tests
                 App.WaitFor(() => !app.Ui(() => app.Get<CheckBox>("checkBox2").Checked), "caller id off");
                 Assert.True(app.Modem.Ring("+79001234567"));
                 app.WaitText("textBox11", "АОН отключен");
+                App.WaitFor(() => app.Ui(() => app.Get<Panel>("panel29").Visible), "the incoming call");
                 app.Key(Keys.Return);
                 app.WaitText("textBox12", "00:01");
                 Assert.True(app.Modem.HangUp());
