@@ -569,6 +569,10 @@ namespace QUAREMEX
             _iAsyncResult.AsyncWaitHandle.WaitOne ( _interfaceParametrStruct.TimeAsyncResult );
 
             // The waiting animation runs until _waitSMSListThreadExit is set on either exit path.
+            // Both events are reset here, before the thread starts, so a Set left over from an
+            // earlier read does not end this run at once, and a Set from this read is not lost.
+            _waitSMSListThreadClose.Reset();
+            _waitSMSListThreadExit.Reset();
             Thread _waitSMSListThread_Thread = new Thread ( waitSMSListThread );
             _waitSMSListThread_Thread.IsBackground = true;
             _waitSMSListThread_Thread.Start ( );
@@ -658,10 +662,7 @@ namespace QUAREMEX
         /// </summary>
         private void waitSMSListThread()
         {
-            // Both events are reset on entry, so a Set left over from an earlier read does not end
-            // this run at once.
-            _waitSMSListThreadClose.Reset();
-            _waitSMSListThreadExit.Reset();
+            // Both events are reset by readSMSThread before this thread starts.
             int _i = 1;
             string path = string.Empty;
             // Index 0 means the application is exiting and index 1 means the list read is done.

@@ -318,18 +318,21 @@ namespace QUAREMEX
             try
             {
                 //Будем создавать файл и писать туда то, что пришло из вне
-                FileStream _fs = new FileStream(_saveLogStruct.FilePath, FileMode.Create, FileAccess.Write);
+                // using closes the file also when a write fails part way.
+                using (FileStream _fs = new FileStream(_saveLogStruct.FilePath, FileMode.Create, FileAccess.Write))
                 // The default StreamWriter encoding is UTF-8.
-                StreamWriter _sw = new StreamWriter(_fs);
-                int i;
-                for (i = 0; i < _saveLogStruct.LogData.Length; i++)
+                using (StreamWriter _sw = new StreamWriter(_fs))
                 {
-                    _sw.WriteLine(_saveLogStruct.LogData[i]);
+                    int i;
+                    for (i = 0; i < _saveLogStruct.LogData.Length; i++)
+                    {
+                        _sw.WriteLine(_saveLogStruct.LogData[i]);
+                    }
+                    // Closing the writer flushes buffered text. Before this point the file may be
+                    // incomplete.
+                    _sw.Close();
+                    _fs.Close();
                 }
-                // Closing the writer flushes buffered text. Before this point the file may be
-                // incomplete.
-                _sw.Close();
-                _fs.Close();
                 asyncResult = SelfRefForm1.BeginInvoke(new MessageBox_Delegate(messageBoxInterface), "Файл лога успешно сохранен по адресу: " + _saveLogStruct.FilePath, "Внимание", MessageBoxButtons.OK);
             }
             catch

@@ -905,12 +905,10 @@ namespace QUAREMEX
             Thread sendSMSBackColorThread = new Thread(new ParameterizedThreadStart(this.sendSMSBackColorThread));
             sendSMSBackColorThread.IsBackground = true;
             sendSMSBackColorThread.Start(_interfaceParametrStruct.ErrorColor);
-            IAsyncResult ar = SelfRefForm1.BeginInvoke(new MessageBox_Delegate(messageBoxInterface), 
-                                                       @"Сообщение не отправлено, проверьте корректность введенных данных",
-                                                       @"Ошибка", MessageBoxButtons.OK);
-            // Waits at most TimeAsyncResult for the queued message box call. The labels are
-            // re-enabled afterwards whether or not the wait succeeded.
-            ar.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
+            // This runs on the UI thread, so the box is shown at once; the labels are re-enabled
+            // once it is closed.
+            messageBoxInterface(@"Сообщение не отправлено, проверьте корректность введенных данных",
+                                @"Ошибка", MessageBoxButtons.OK);
             label34.Enabled = true;
             label35.Enabled = true;
         }

@@ -155,22 +155,26 @@ namespace QUAREMEX
             // The normal image is restored before rewinding because rewindBack may clear it when
             // the start is reached. Reversing the order would bring the image back on a disabled
             // button.
+            panel34.BackgroundImage?.Dispose();
             panel34.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + "Data\\Image\\back.PNG");
             rewindBack();
         }
         private void panel34_MouseDown(object sender, MouseEventArgs e)
         {
+            panel34.BackgroundImage?.Dispose();
             panel34.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + "Data\\Image\\back_active.PNG");
         }
 
         private void panel35_MouseUp(object sender, MouseEventArgs e)
         {
             // Same ordering as for back: rewindNext may clear this image when the end is reached.
+            panel35.BackgroundImage?.Dispose();
             panel35.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + "Data\\Image\\next.PNG");
             rewindNext();
         }
         private void panel35_MouseDown(object sender, MouseEventArgs e)
         {
+            panel35.BackgroundImage?.Dispose();
             panel35.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + "Data\\Image\\next_active.PNG");
         }
         #endregion
@@ -265,6 +269,10 @@ namespace QUAREMEX
             _graphParametrStruct.AxisPen.Dispose();
             _graphParametrStruct.GridPen.Dispose();
             _graphParametrStruct.LinePen.Dispose();
+
+            _graphParametrStruct.TextBrush.Dispose();
+            _graphParametrStruct.FontText.Dispose();
+            _graph.Dispose();
         }
 
 
@@ -311,10 +319,9 @@ namespace QUAREMEX
             {
                 Point[] firstPoint = new Point[_graphParametrStruct.LineVertical];
                 Point[] secondPoint = new Point[_graphParametrStruct.LineVertical];
-                // This division is integer before it becomes float: (190-33)/(5-1) = 157/4 = 39 px
-                // between samples. The else branch divides as float and gets 39.25 for the same
-                // count.
-                float hor_factor = (_graphParametrStruct.Width - 33) / (_graphParametrStruct.LineVertical - 1);
+                // Divided as float, as in the else branch: (190-33)/(5-1) = 157/4 = 39.25 px
+                // between samples.
+                float hor_factor = ((float)_graphParametrStruct.Width - 33) / ((float)_graphParametrStruct.LineVertical - 1);
 
                 for (int i = 1; i < _graphParametrStruct.LineVertical; i++)
                 {

@@ -66,6 +66,9 @@ namespace QUAREMEX
                         // Monitor.Enter with the lockTaken flag lets the finally block release the
                         // lock only if it was actually taken.
                         Monitor.Enter(lockBufferRead, ref callPass);
+                        // Reset before the buffer is taken, under the same lock: text that comes
+                        // after it sets the event again and is read on the next pass.
+                        _newCallAnswer.Reset();
                         _data = _bufferRead;
                         // The buffer is taken and cleared under one lock, so each piece of modem
                         // text is listed once.
@@ -79,7 +82,6 @@ namespace QUAREMEX
                             }
                         }
 
-                    _newCallAnswer.Reset();
                     asyncResult = SelfRefForm1.BeginInvoke(new ListBoxText_Delegate(listBoxTextInterface), listBox1, _data);
                     asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                     _length = _data.Length;
@@ -278,6 +280,8 @@ namespace QUAREMEX
                                 try
                                     {
                                     Monitor.Enter(lockBufferRead, ref callPass);
+                                    // Reset before the buffer is taken, as in inCallThread.
+                                    _newCallAnswer.Reset();
                                     buffer[0] = _bufferRead;
                                     _bufferRead = string.Empty;
                                     }
@@ -290,7 +294,6 @@ namespace QUAREMEX
                                     }
                                 
                                 // обработать
-                                _newCallAnswer.Reset();
                                 asyncResult = SelfRefForm1.BeginInvoke(new ListBoxText_Delegate(listBoxTextInterface), listBox1, buffer[0]);
                                 asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
 
@@ -617,7 +620,7 @@ namespace QUAREMEX
                         // them.
                         try
                             {
-                            result[number] = Int32.Parse(new string((_value).ToArray()));
+                            result[i] = Int32.Parse(new string((_value).ToArray()));
                             }
                         catch
                             {
@@ -841,14 +844,15 @@ namespace QUAREMEX
                                          // this, plus the loop's j++, steps over the following ,""
                                          // without counting its comma. After field 3 it skips CR
                                          // LF and lands on the first body character, which the
-                                         // state-4 check reads before j++.
+                                         // state-4 check reads before j++; past the end of a
+                                         // reply that stops at the header, no body is read.
                                          j = k + 3;
                                          break;
                                         }
                                     }
                                 }
                             }
-                        if (state == 4)
+                        if (state == 4 && j < length)
                             {
                             if (_data[j] != '\n' && _data[j] != '\r')
                                 {

@@ -10,8 +10,9 @@ namespace QUAREMEX
     {
         /// <summary>
         /// Opens the port with 8 data bits, no parity, two stop bits and no flow control. The
-        /// DataReceived handler is attached before Open, so no early data is missed. Any exception
-        /// gives false with no detail, and settings assigned before the failure stay on _comPort.
+        /// DataReceived handler is attached before Open, so no early data is missed, and only
+        /// once, however often the port is connected again. Any exception gives false with no
+        /// detail, and settings assigned before the failure stay on _comPort.
         /// </summary>
         private bool connect(string _portName, int _baudRate)
         {
@@ -25,6 +26,7 @@ namespace QUAREMEX
                 this._comPort.ReadBufferSize = 4096;
                 this._comPort.WriteBufferSize = 2048;
                 this._comPort.Handshake = Handshake.None;
+                this._comPort.DataReceived -= new SerialDataReceivedEventHandler(_comPort_DataReceived);
                 this._comPort.DataReceived += new SerialDataReceivedEventHandler(_comPort_DataReceived);
                 this._comPort.Open();
                 return true;
@@ -263,15 +265,15 @@ namespace QUAREMEX
                     return;
                 }
 
-                // This is the tail of a new-message notice: "SM",<index>\r\n. Each index digit
-                // must be 1 to 9, so indexes 1–9 and two-digit ones such as 12 match; the
-                // two-digit form needs nine characters.
+                // This is the tail of a new-message notice: "SM",<index>\r\n. A one-digit index
+                // is 1 to 9; a two-digit one starts with 1 to 9 and ends with any digit, so 10,
+                // 12 and 20 match. The two-digit form needs nine characters.
                 if (_chars_bufferRead >= 9 && _bufferRead[_chars_bufferRead - 1] == '\n' && _bufferRead[_chars_bufferRead - 2] == '\r')
                 {
                     if ((_bufferRead[_chars_bufferRead - 3] >= '1' && _bufferRead[_chars_bufferRead - 3] <= '9' && 
                          _bufferRead[_chars_bufferRead - 4] == ',' && 
                         _bufferRead[_chars_bufferRead - 5] == '"' && _bufferRead[_chars_bufferRead - 6] == 'M' && _bufferRead[_chars_bufferRead - 7] == 'S' && _bufferRead[_chars_bufferRead - 8] == '"') ||
-                        (_bufferRead[_chars_bufferRead - 3] >= '1' && _bufferRead[_chars_bufferRead - 3] <= '9' &&
+                        (_bufferRead[_chars_bufferRead - 3] >= '0' && _bufferRead[_chars_bufferRead - 3] <= '9' &&
                          _bufferRead[_chars_bufferRead - 4] >= '1' && _bufferRead[_chars_bufferRead - 4] <= '9' && 
                          _bufferRead[_chars_bufferRead - 5] == ',' &&
                         _bufferRead[_chars_bufferRead - 6] == '"' && _bufferRead[_chars_bufferRead - 7] == 'M' && _bufferRead[_chars_bufferRead - 8] == 'S' && _bufferRead[_chars_bufferRead - 9] == '"'))
@@ -282,7 +284,7 @@ namespace QUAREMEX
                         // before the digit is the comma, so this test fails there. The index is
                         // passed as the thread's start argument, so newSMSThread receives it boxed
                         // as an object.
-                        if (_bufferRead[_chars_bufferRead - 3] >= '1' && _bufferRead[_chars_bufferRead - 3] <= '9' &&
+                        if (_bufferRead[_chars_bufferRead - 3] >= '0' && _bufferRead[_chars_bufferRead - 3] <= '9' &&
                            _bufferRead[_chars_bufferRead - 4] >= '1' && _bufferRead[_chars_bufferRead - 4] <= '9')
                         {
                             sms_Number = new char[2];

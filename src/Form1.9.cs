@@ -411,10 +411,11 @@ namespace QUAREMEX
                 string str = string.Empty;
                 // Each part is formatted with "00", so parts from 0 to 99 give two digits, for
                 // example Month 7 → "07". A four-digit year would print all four digits and break
-                // the fixed layout that getCCLK reads back.
+                // the fixed layout that getCCLK reads back. The zone carries its sign: 3 → "+03",
+                // -4 → "-04".
                 str = "AT+CCLK=\"" + cclk.Year.ToString("00") + @"/" + cclk.Month.ToString("00") + "/" + cclk.Day.ToString("00")
                     + @"," + cclk.Hour.ToString("00") + ":" + cclk.Minute.ToString("00") + ":" + cclk.Second.ToString("00")
-                    + "+" + cclk.TimeZone.ToString("00") + "\"";
+                    + cclk.TimeZone.ToString("+00;-00") + "\"";
                 string[] response;
                 if (send(str, 3, 10, 1, out response))
                 {

@@ -273,6 +273,7 @@ namespace QUAREMEX
 
                 // The next arrow is shown only when the last card ends below the bottom of
                 // panel33.
+                panel35.BackgroundImage?.Dispose();
                 if (panelSMS[_listSMSStruct.Count - 1].Top + panelSMS[_listSMSStruct.Count - 1].Height > panel33.Height)
                 {
                     panel35.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\next.PNG");
@@ -534,6 +535,7 @@ namespace QUAREMEX
 
                 // A first card above the visible area means the list is scrolled down, so the back
                 // arrow is shown.
+                panel34.BackgroundImage?.Dispose();
                 if (panelSMS[0].Top < 0)
                 {
                     panel34.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\back.PNG");
@@ -545,6 +547,7 @@ namespace QUAREMEX
                     panel34.Enabled = false;
                 }
 
+                panel35.BackgroundImage?.Dispose();
                 if (panelSMS[_listSMSStruct.Count - 1].Top + panelSMS[_listSMSStruct.Count - 1].Height > panel33.Height)
                 {
                     panel35.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\next.PNG");
@@ -813,6 +816,7 @@ namespace QUAREMEX
                 listBoxSMS[i].Show();
             }
 
+            panel35.BackgroundImage?.Dispose();
             if (panelSMS[_listSMSStruct.Count - 1].Top + panelSMS[_listSMSStruct.Count - 1].Height > panel33.Height)
             {
                 panel35.BackgroundImage = Image.FromFile(_mainParametrStruct.ApplicationPath + @"Data\Image\next.PNG");

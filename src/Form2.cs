@@ -139,6 +139,7 @@ namespace QUAREMEX
         /// </summary>
         private void panel1_MouseClick(object sender, MouseEventArgs e)
         {
+            this.panel1.BackgroundImage?.Dispose();
             if (this.textBox1.UseSystemPasswordChar)
             {
                 this.textBox1.UseSystemPasswordChar = false;
@@ -156,6 +157,7 @@ namespace QUAREMEX
         /// </summary>
         private void panel3_MouseClick(object sender, MouseEventArgs e)
         {
+            this.panel3.BackgroundImage?.Dispose();
             if (this.textBox2.UseSystemPasswordChar)
             {
                 this.textBox2.UseSystemPasswordChar = false;

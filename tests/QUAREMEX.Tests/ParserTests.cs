@@ -59,6 +59,7 @@ namespace QUAREMEX.Tests
                 Assert.True((bool)sms[0]);
                 Assert.Equal(new[] { "Time: 10, ok", "+7900", "24/01/02,10:11:12+03" }, (string[])sms[1]);
                 Assert.False((bool)Out(app, "parseSMS", "+CMGR: \"REC READ\",\"+7900\",\"\",\"24/01/02,10:11:12+03\"\r\nno line end")[0]);
+                Assert.False((bool)Out(app, "parseSMS", "+CMGR: \"REC READ\",\"+7900\",\"\",\"24/01/02,10:11:12+03\"\r\n")[0]);
             }
         }
     }

@@ -63,6 +63,11 @@ namespace QUAREMEX.Tests
                 App.WaitFor(() => Back(app, "textBox9") == Success, "ATS0 success colour");
                 Assert.Equal("7", app.Text("textBox9"));
                 Assert.Contains("ATS0=7", app.Log());
+                // A query (rule 0, as the SMS list read uses) that fails gives the numeric ERROR, "4".
+                object[] args = { "AT+CFUN?", 1, 10, 0, null };
+                Assert.True((bool)typeof(Form1).GetMethod("send", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null,
+                    new[] { typeof(string), typeof(int), typeof(int), typeof(int), typeof(string[]).MakeByRefType() }, null).Invoke(app.Form, args));
+                Assert.Equal("4", ((string[])args[4])[1]);
             }
         }
 
@@ -175,6 +180,13 @@ namespace QUAREMEX.Tests
                 app.Click("label11");
                 Assert.Equal("Настройки сброшены в значения по умолчанию", app.MessageBox());
                 Assert.Equal("05 март 21 10 20 03", string.Join(" ", new[] { "textBox3", "comboBox4", "textBox4", "textBox5", "textBox6", "textBox8" }.Select(app.Text)));
+
+                // A zone west of UTC goes out with its own sign.
+                App.WaitFor(() => app.Get<System.Threading.ManualResetEvent>("_resetSettingsThreadClose").WaitOne(0), "the reset to end");
+                app.Set("textBox8", "-04");
+                app.Click("label13");
+                App.WaitFor(() => Back(app, "textBox5") == Success, "the success colour for zone -04");
+                Assert.Matches("^AT\\+CCLK=\"21/03/05,10:2\\d:\\d\\d-04\"\\s+OK", app.LastReply("AT+CCLK=\""));
             }
         }
 

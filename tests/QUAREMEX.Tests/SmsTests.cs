@@ -153,25 +153,26 @@ namespace QUAREMEX.Tests
         [Fact]
         public void New_message_is_announced_and_on_the_sms_page_added_to_the_top()
         {
-            using (App app = WithMessages(1))
+            using (App app = WithMessages(9))
             {
+                // Storage index 10: a notice whose index has a zero.
                 Assert.True(app.Modem.ReceiveSms("+79005550000", "Ещё одно"));
                 Assert.Equal("Получено новое сообщение", app.MessageBox());
-                Assert.DoesNotContain("AT+CMGR=2", app.Log());
+                Assert.DoesNotContain("AT+CMGR=10", app.Log());
 
                 // In UCS2 the text comes as hex and the program decodes it; a comma stays in it.
                 app.Click("label20");
                 app.Ui(() => app.Get<RadioButton>("radioButton24").Checked = true);
                 App.WaitFor(() => app.Log().Contains("AT+CSCS=\"UCS2\""), "UCS2 set");
                 OpenList(app);
-                Assert.Equal(2, Cards(app).Length);
+                Assert.Equal(10, Cards(app).Length);
                 Assert.True(app.Modem.ReceiveSms("+79006660000", "Привет, мир"));
                 Assert.Equal("Получено новое сообщение", app.MessageBox());
-                App.WaitFor(() => Cards(app).Length == 3, "the new card");
+                App.WaitFor(() => Cards(app).Length == 11, "the new card");
                 Assert.StartsWith("Отправитель: +79006660000\nПолучено: ", Card(app, 0));
                 Assert.EndsWith("|Привет, мир", Card(app, 0));
                 Assert.Equal(Color.FromArgb(240, 239, 235).ToArgb(), app.Ui(() => app.Get<Panel[]>("panelSMS")[0].BackColor.ToArgb()));
-                Assert.EndsWith("|Ещё одно", Card(app, 2));
+                Assert.EndsWith("|Ещё одно", Card(app, 10));
             }
         }
     }
