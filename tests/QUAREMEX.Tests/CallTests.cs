@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -6,6 +7,15 @@ namespace QUAREMEX.Tests
     /// <summary>Outgoing calls and USSD from the keypad, incoming calls on the overlay.</summary>
     public class CallTests
     {
+        /// <summary>
+        /// The timer shows whole seconds, and its one-second wait may end a little early, so it can
+        /// go from 00:00 to 00:02: any running time counts.
+        /// </summary>
+        private static void WaitForCallTimer(App app)
+        {
+            App.WaitFor(() => Regex.IsMatch(app.Text("textBox12"), "^00:0[1-9]$"), "the call timer");
+        }
+
         private static App CallsPage()
         {
             App app = new App();
@@ -117,7 +127,7 @@ namespace QUAREMEX.Tests
                 app.WaitText("textBox11", "+79001234567");
                 Assert.Equal("Входящий вызов", app.Text("textBox12"));
                 app.Click("panel30");
-                app.WaitText("textBox12", "00:01");
+                WaitForCallTimer(app);
                 Assert.False(app.Enabled("panel30"));
                 app.Click("panel31");
                 app.WaitText("textBox12", "Завершение вызова");
@@ -140,7 +150,7 @@ namespace QUAREMEX.Tests
                 app.WaitText("textBox11", "АОН отключен");
                 App.WaitFor(() => app.Ui(() => app.Get<Panel>("panel29").Visible), "the incoming call");
                 app.Key(Keys.Return);
-                app.WaitText("textBox12", "00:01");
+                WaitForCallTimer(app);
                 Assert.True(app.Modem.HangUp());
                 app.WaitText("textBox12", "Завершение вызова");
                 App.WaitFor(() => !app.Ui(() => app.Get<Panel>("panel29").Visible), "the overlay hidden");
