@@ -49,7 +49,7 @@ namespace QUAREMEX
                 // WaitAny reports the lowest signalled index, so _threadExit wins over a pending
                 // reply or button press. On the 100 ms timeout it returns WaitHandle.WaitTimeout,
                 // which no branch handles, and the loop waits again.
-                index = ManualResetEvent.WaitAny(_events, TimeSpan.FromMilliseconds((Int32)100));
+                index = ManualResetEvent.WaitAny(_events, TimeSpan.FromMilliseconds(100));
 
                 if (index == 0)
                     {
@@ -99,7 +99,7 @@ namespace QUAREMEX
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                             // The status text stays on screen for 3 seconds before the call panel
                             // is switched back with mode 0.
-                            Thread.Sleep(TimeSpan.FromSeconds((Int32)3));
+                            Thread.Sleep(TimeSpan.FromSeconds(3));
                             asyncResult = SelfRefForm1.BeginInvoke(new InCallInterface_Delegate(inCallInterface), 0);
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                             _inCallThreadClose.Set();
@@ -128,7 +128,7 @@ namespace QUAREMEX
                            _pauseActive.Reset();
                            asyncResult = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox12, "Завершение вызова");
                            asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                           Thread.Sleep(TimeSpan.FromSeconds((Int32)3));
+                           Thread.Sleep(TimeSpan.FromSeconds(3));
                            asyncResult = SelfRefForm1.BeginInvoke(new InCallInterface_Delegate(inCallInterface), 0);
                            asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                            _inCallThreadClose.Set();
@@ -143,7 +143,7 @@ namespace QUAREMEX
                     // 2 again at once and ATA would be resent on every pass.
                     _buttonCallUpFlag.Reset();
 
-                    if (send("ATA", 1, (Int32)20, (Int32)1, out buffer))
+                    if (send("ATA", 1, 20, 1, out buffer))
                         {
                         // Both the verbose OK and the numeric 0 are accepted, so the modem may be
                         // in either result-code mode.
@@ -160,7 +160,7 @@ namespace QUAREMEX
                             _pauseActive.Reset();
                             asyncResult = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox12, "Ошибка");
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                            Thread.Sleep(TimeSpan.FromSeconds((Int32)3));
+                            Thread.Sleep(TimeSpan.FromSeconds(3));
                             asyncResult = SelfRefForm1.BeginInvoke(new InCallInterface_Delegate(inCallInterface), 0);
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                             _inCallThreadClose.Set();
@@ -172,7 +172,7 @@ namespace QUAREMEX
                         _pauseActive.Reset();
                         asyncResult = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox12, "Ошибка");
                         asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                        Thread.Sleep(TimeSpan.FromSeconds((Int32)3));
+                        Thread.Sleep(TimeSpan.FromSeconds(3));
                         asyncResult = SelfRefForm1.BeginInvoke(new InCallInterface_Delegate(inCallInterface), 0);
                         asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                         _inCallThreadClose.Set();
@@ -186,7 +186,7 @@ namespace QUAREMEX
 
                     string[] call = new string[2];
                     
-                    if (send("ATH0", 1, (Int32)20, (Int32)1, out call))
+                    if (send("ATH0", 1, 20, 1, out call))
                         {
                         if (call[1] == "OK" || call[1] == "0")
                             {
@@ -194,7 +194,7 @@ namespace QUAREMEX
                             _pauseActive.Reset();
                             asyncResult = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox12, "Завершение вызова");
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                            Thread.Sleep(TimeSpan.FromSeconds((Int32)3));
+                            Thread.Sleep(TimeSpan.FromSeconds(3));
                             asyncResult = SelfRefForm1.BeginInvoke(new InCallInterface_Delegate(inCallInterface), 0);
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                             _inCallThreadClose.Set();
@@ -208,7 +208,7 @@ namespace QUAREMEX
                             _pauseActive.Reset();
                             asyncResult = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox12, "Ошибка");
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                            Thread.Sleep(TimeSpan.FromSeconds((Int32)3));
+                            Thread.Sleep(TimeSpan.FromSeconds(3));
                             asyncResult = SelfRefForm1.BeginInvoke(new InCallInterface_Delegate(inCallInterface), 0);
                             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                             _inCallThreadClose.Set();
@@ -221,7 +221,7 @@ namespace QUAREMEX
                         _pauseActive.Reset();
                         asyncResult = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox12, "Ошибка");
                         asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                        Thread.Sleep(TimeSpan.FromSeconds((Int32)3));
+                        Thread.Sleep(TimeSpan.FromSeconds(3));
                         asyncResult = SelfRefForm1.BeginInvoke(new InCallInterface_Delegate(inCallInterface), 0);
                         asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                         _inCallThreadClose.Set();
@@ -253,7 +253,7 @@ namespace QUAREMEX
             asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
 
             // The trailing ';' makes ATD a voice call.
-            if (send("ATD" + (String)_obj + ";", 1, (Int32)20, (Int32)1, out buffer))
+            if (send("ATD" + (String)_obj + ";", 1, 20, 1, out buffer))
                     {
                     if (buffer[1] == "OK" || buffer[1] == "0")
                         {
@@ -266,7 +266,7 @@ namespace QUAREMEX
                             // The 5-second timeout returns WaitHandle.WaitTimeout, which matches
                             // no branch, so the loop just waits again. Dialing ends only on a
                             // modem reply, the hang-up button or the exit event.
-                            index = ManualResetEvent.WaitAny(_events, TimeSpan.FromSeconds((Int32)5));
+                            index = ManualResetEvent.WaitAny(_events, TimeSpan.FromSeconds(5));
 
                             if (index == 0)
                                 {
@@ -402,7 +402,7 @@ namespace QUAREMEX
                                 _buttonCallDownFlag.Reset();
 
                                 string[] call = new string[2];
-                                if (send("ATH0", 1, (Int32)20, (Int32)1, out call))
+                                if (send("ATH0", 1, 20, 1, out call))
                                     {
                                     if (call[1] == "OK" || call[1] == "0")
                                         {
@@ -466,7 +466,7 @@ namespace QUAREMEX
 
             // With n=1, +CUSD turns on the unsolicited +CUSD result that the loop waits for. The
             // value 15 is the data coding scheme sent with the request string.
-            if (send("AT+CUSD=1,\"" + (String)_obj + "\",15", 1, (Int32)20, (Int32)1, out buffer))
+            if (send("AT+CUSD=1,\"" + (String)_obj + "\",15", 1, 20, 1, out buffer))
                 {
                 if (buffer[1] == "OK" || buffer[1] == "0")
                     {
@@ -475,7 +475,7 @@ namespace QUAREMEX
                     asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                     while (true)
                         {
-                        index = ManualResetEvent.WaitAny(_events, TimeSpan.FromMilliseconds((Int32)100));
+                        index = ManualResetEvent.WaitAny(_events, TimeSpan.FromMilliseconds(100));
 
                         if (index == 0)
                             {
@@ -488,7 +488,7 @@ namespace QUAREMEX
                             _buttonCallDownFlag.Reset();
 
                             // AT+CUSD=2 cancels the USSD session.
-                            if (send("AT+CUSD=2", 1, (Int32)20, (Int32)1, out buffer))
+                            if (send("AT+CUSD=2", 1, 20, 1, out buffer))
                                 {
                                 if (buffer[1] == "OK" || buffer[1] == "0")
                                     {
@@ -600,7 +600,6 @@ namespace QUAREMEX
 
             int[] result = new int[ports.Length];
 
-            Int32 number = 0;
             Int32 count = 0;
 
             for (Int32 i = 0; i < ports.Length; i++)
@@ -620,7 +619,7 @@ namespace QUAREMEX
                         // them.
                         try
                             {
-                            result[i] = Int32.Parse(new string((_value).ToArray()));
+                            result[i] = Int32.Parse(new string(_value));
                             }
                         catch
                             {
@@ -630,7 +629,6 @@ namespace QUAREMEX
                                 }
                             return;
                             }
-                        number++;
                         break;
                         }
                     }
@@ -767,9 +765,9 @@ namespace QUAREMEX
                                     _value[k] = _data[k + j + 1];
                                     }
 
-                                if (!convertMessage(new string((_value).ToArray()), out _message))
+                                if (!convertMessage(new string(_value), out _message))
                                     {
-                                    _message = new string((_value).ToArray());
+                                    _message = new string(_value);
                                     }
 
                                 return true;
@@ -810,7 +808,7 @@ namespace QUAREMEX
                         {
                         if (state < 4 && _data[j] == ',')
                             {
-                            state += (Int32)1;
+                            state += 1;
                             if (state == 1 || state == 3)
                                 {
                                 temp = String.Empty;
@@ -832,7 +830,7 @@ namespace QUAREMEX
                                                 // State 2 stands for the comma right after this
                                                 // field's closing quote. That comma is stepped over
                                                 // below, so the next comma counted is the third.
-                                                state += (Int32)1;
+                                                state += 1;
                                                 break;
                                             case 3:
                                                 message[2] = temp;
@@ -890,14 +888,14 @@ namespace QUAREMEX
                     // Each group of four hex digits becomes one UTF-16 code unit, so "004800"
                     // gives "H" and a trailing group of one to three characters is dropped. Any
                     // text made only of hex digits, such as "1234", is decoded too.
-                    for (Int32 i = 0; i < _length - 3; i += (Int32)4)
+                    for (Int32 i = 0; i < _length - 3; i += 4)
                         {
                         Int32 _code = 0;
                         char[] _value = new char[] { _data[i], _data[i + 1], _data[i + 2], _data[i + 3] };
 
                         try
                             {
-                            _code = Convert.ToInt32(new string((_value).ToArray()), 16);
+                            _code = Convert.ToInt32(new string(_value), 16);
                             }
                         catch
                             {

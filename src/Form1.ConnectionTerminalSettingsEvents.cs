@@ -297,8 +297,7 @@ namespace QUAREMEX
 
         private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            KeyPressEventArgs enterKey = new KeyPressEventArgs('\r');
-            if (e.KeyChar == enterKey.KeyChar)
+            if (e.KeyChar == '\r')
             {
                 // The thread is created before the result is known and started in both branches
                 // with the colour chosen there. The highlight returns to DefaultColor after 800
@@ -740,10 +739,9 @@ namespace QUAREMEX
 
         private void checkBox1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            KeyPressEventArgs enterKey = new KeyPressEventArgs('\r');
             // Enter is the keyboard path to the same toggle, since MouseClick fires only for the
             // mouse.
-            if (e.KeyChar == enterKey.KeyChar)
+            if (e.KeyChar == '\r')
             {
                 Thread setATEThread = new Thread(new ParameterizedThreadStart(this.setATEThread));
                 setATEThread.IsBackground = true;
@@ -784,8 +782,7 @@ namespace QUAREMEX
 
         private void checkBox2_KeyPress(object sender, KeyPressEventArgs e)
         {
-            KeyPressEventArgs enterKey = new KeyPressEventArgs('\r');
-            if (e.KeyChar == enterKey.KeyChar)
+            if (e.KeyChar == '\r')
             {
                 Thread setCLIPThread = new Thread(new ParameterizedThreadStart(this.setCLIPThread));
                 setCLIPThread.IsBackground = true;
@@ -826,8 +823,7 @@ namespace QUAREMEX
 
         private void checkBox3_KeyPress(object sender, KeyPressEventArgs e)
         {
-            KeyPressEventArgs enterKey = new KeyPressEventArgs('\r');
-            if (e.KeyChar == enterKey.KeyChar)
+            if (e.KeyChar == '\r')
             {
                 Thread setGSMBUSYThread = new Thread(new ParameterizedThreadStart(this.setGSMBUSYThread));
                 setGSMBUSYThread.IsBackground = true;
@@ -868,8 +864,7 @@ namespace QUAREMEX
 
         private void checkBox4_KeyPress(object sender, KeyPressEventArgs e)
         {
-            KeyPressEventArgs enterKey = new KeyPressEventArgs('\r');
-            if (e.KeyChar == enterKey.KeyChar)
+            if (e.KeyChar == '\r')
             {
                 Thread setCSCBThread = new Thread(new ParameterizedThreadStart(this.setCSCBThread));
                 setCSCBThread.IsBackground = true;

@@ -450,7 +450,7 @@ namespace QUAREMEX
                                 }
                                 try
                                 {
-                                    Single _v = Single.Parse(new String((_volt.ToArray())));
+                                    Single _v = Single.Parse(new String(_volt));
 
                                     lock (lockSettingsDevice)
                                     {
@@ -507,9 +507,9 @@ namespace QUAREMEX
                                     {
                                         lock (lockSettingsDevice)
                                         {
-                                            _deviceParametrStruct.CSQ = Int32.Parse(new String(_level_char.ToArray()));
+                                            _deviceParametrStruct.CSQ = Int32.Parse(new String(_level_char));
                                         }
-                                        _level = Int32.Parse(new String(_level_char.ToArray()));
+                                        _level = Int32.Parse(new String(_level_char));
                                         return true;
                                     }
                                     catch
@@ -984,7 +984,7 @@ namespace QUAREMEX
                                     {
                                         lock (lockSettingsDevice)
                                         {
-                                            _deviceParametrStruct.IPR = Int32.Parse(new String((_IPR.ToArray())));
+                                            _deviceParametrStruct.IPR = Int32.Parse(new String(_IPR));
                                         }
                                         return true;
                                     }

@@ -57,32 +57,32 @@ namespace QUAREMEX
                                                 datatext[0] = response[0][j+1];
                                                 datatext[1] = response[0][j+2];
                                                 _deviceParametrStruct.CCLKYear = 
-                                                    int.Parse(new string(datatext.ToArray()));
+                                                    int.Parse(new string(datatext));
                                                 
                                                 datatext[0] = response[0][j+4];
                                                 datatext[1] = response[0][j+5];
                                                 _deviceParametrStruct.CCLKMonts =
-                                                    int.Parse(new string(datatext.ToArray()));
+                                                    int.Parse(new string(datatext));
                                                 
                                                 datatext[0] = response[0][j+7];
                                                 datatext[1] = response[0][j+8];
                                                 _deviceParametrStruct.CCLKDay =
-                                                    int.Parse(new string(datatext.ToArray()));
+                                                    int.Parse(new string(datatext));
                                                 
                                                 datatext[0] = response[0][j+10];
                                                 datatext[1] = response[0][j+11];
                                                 _deviceParametrStruct.CCLKHour =
-                                                    int.Parse(new string(datatext.ToArray()));
+                                                    int.Parse(new string(datatext));
                                                 
                                                 datatext[0] = response[0][j+13];
                                                 datatext[1] = response[0][j+14];
                                                 _deviceParametrStruct.CCLKMinute =
-                                                    int.Parse(new string(datatext.ToArray()));
+                                                    int.Parse(new string(datatext));
 
                                                 datatext[0] = response[0][j+16];
                                                 datatext[1] = response[0][j+17];
                                                 _deviceParametrStruct.CCLKSecond =
-                                                    int.Parse(new string(datatext.ToArray()));
+                                                    int.Parse(new string(datatext));
 
                                                 // The zone is read as three characters starting with
                                                 // its sign. For example "+08" parses to 8 and "-04"
@@ -92,7 +92,7 @@ namespace QUAREMEX
                                                 datatext3[1] = response[0][j + 19];
                                                 datatext3[2] = response[0][j + 20];
                                                 _deviceParametrStruct.CCLKTimeZone =
-                                                    int.Parse(new string(datatext3.ToArray()));
+                                                    int.Parse(new string(datatext3));
                                                 return true;
                                             }
                                             catch

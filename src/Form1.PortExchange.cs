@@ -85,7 +85,7 @@ namespace QUAREMEX
             // lockBufferRead. A copy is taken under the lock and matched outside it.
             lock (lockBufferRead)
             {
-                _bufferRead = _bufferRead + new string(_bufferToRead.ToArray());
+                _bufferRead = _bufferRead + new string(_bufferToRead);
             }
 
             string _page;
@@ -299,7 +299,7 @@ namespace QUAREMEX
                         
                         try
                         {
-                            int _index = int.Parse(new string(sms_Number.ToArray()));
+                            int _index = int.Parse(new string(sms_Number));
                             Thread _newSMSThread = new Thread(newSMSThread);
                             _newSMSThread.IsBackground = true;
                             _newSMSThread.Start(_index);

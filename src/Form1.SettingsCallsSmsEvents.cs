@@ -495,9 +495,9 @@ namespace QUAREMEX
 
         private void textBox9_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // (char)13 is Enter, so the value is checked and sent only when Enter is pressed, not
-            // on every keystroke.
-            if (e.KeyChar == (char)13)
+            // '\r' is Enter, so the value is checked and sent only when Enter is pressed, not on
+            // every keystroke.
+            if (e.KeyChar == '\r')
             {
                 int index;
                 Thread textBoxBackColorThread = new Thread(new ParameterizedThreadStart(this.textBoxBackColorThread));

@@ -414,7 +414,6 @@ namespace QUAREMEX
             thread0.IsBackground = true;
             thread0.Start();
             bool lockTaken = false;
-            object lockGraph = new object();
             
             while (true)
             {
@@ -440,7 +439,7 @@ namespace QUAREMEX
                             // lockTaken becomes true only if the lock was acquired, so the finally
                             // block exits the monitor only when it is held. The drawing reads
                             // Level and Voltage while holding _lockGraph.
-                            Monitor.Enter(lockGraph = _lockGraph, ref lockTaken);
+                            Monitor.Enter(_lockGraph, ref lockTaken);
                             // At least two stored samples are needed before there is a line to
                             // plot.
                             if (_mainParametrStruct.IndexStatArray > 1)
@@ -456,7 +455,7 @@ namespace QUAREMEX
                         finally
                         {                            
                             if (lockTaken)
-                                Monitor.Exit(lockGraph);
+                                Monitor.Exit(_lockGraph);
                         }
                             break;
                 }                
@@ -515,10 +514,9 @@ namespace QUAREMEX
             {
                 if (_threadExit.WaitOne(TimeSpan.FromMilliseconds(100))) break;               
                 bool lockTaken = false;
-                object lockBuf = new object();
                 try
                 {
-                    Monitor.Enter(lockBuf = lockBufferRead, ref lockTaken);
+                    Monitor.Enter(lockBufferRead, ref lockTaken);
                     // Only the copy is taken under the lock; searching and parsing run on the copy
                     // without holding it.
                     source = _bufferRead;
@@ -526,7 +524,7 @@ namespace QUAREMEX
                 finally
                 {                    
                     if (lockTaken)
-                        Monitor.Exit(lockBuf);
+                        Monitor.Exit(lockBufferRead);
                 }
                 
                 if (findInString(source, "+CLIP:"))
@@ -534,17 +532,16 @@ namespace QUAREMEX
                     if (parseCLIP(source, out phone))
                     {
                         bool lockTaken1 = false;
-                        object lockBuf1 = new object();
                         try
                         {
-                            Monitor.Enter(lockBuf1 = lockBufferRead, ref lockTaken1);
+                            Monitor.Enter(lockBufferRead, ref lockTaken1);
                             // The buffer is cleared so the same +CLIP line is not parsed again.
                             _bufferRead = string.Empty;
                         }
                         finally
                         {                            
                             if (lockTaken1)
-                                Monitor.Exit(lockBuf1);
+                                Monitor.Exit(lockBufferRead);
                         }
 
                         IAsyncResult result = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox11, phone);

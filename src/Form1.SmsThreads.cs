@@ -469,7 +469,7 @@ namespace QUAREMEX
                 }
             }
 
-            return new string( resultStr.ToArray( ) );
+            return new string( resultStr );
         }
 
         /// <summary>

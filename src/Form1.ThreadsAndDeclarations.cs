@@ -146,7 +146,7 @@ namespace QUAREMEX
             // A zero timeout only polls the event. When exit was requested, a failed query is
             // expected from shutdown, so the error text is shown only if the chain failed on its
             // own.
-            if (!_threadExit.WaitOne(TimeSpan.FromSeconds(0)))
+            if (!_threadExit.WaitOne(TimeSpan.Zero))
             {
                 asyncResult = SelfRefForm1.BeginInvoke(new ProgressBarInfo_Delegate(progressBarInfoInterface), label4, progressBar1, "Ошибка инициализации устройства", progressBar1.Minimum);
                 asyncResult.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);

@@ -868,7 +868,7 @@ namespace QUAREMEX
             // newest line in view.
             lock (_lockLog)
             {
-                _listBox.Items.Add(_date.Hour.ToString("00") + ":" + _date.Minute.ToString("00") + ":" + _date.Second.ToString("00") + ">  " + new string(_tempS.ToArray()));
+                _listBox.Items.Add(_date.Hour.ToString("00") + ":" + _date.Minute.ToString("00") + ":" + _date.Second.ToString("00") + ">  " + new string(_tempS));
                 _listBox.TopIndex = _listBox.Items.Count - 1;
             }
         }

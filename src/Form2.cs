@@ -178,8 +178,7 @@ namespace QUAREMEX
         /// </summary>
         private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            var press = new KeyPressEventArgs('\r');
-            if (e.KeyChar == press.KeyChar)
+            if (e.KeyChar == '\r')
             {
                 int index;
                 if (this.textBox1.Text.Length == 0)
@@ -245,8 +244,7 @@ namespace QUAREMEX
         /// </summary>
         private void textBox2_KeyPress(object sender, KeyPressEventArgs e)
         {
-            var press = new KeyPressEventArgs('\r');
-            if (e.KeyChar == press.KeyChar)
+            if (e.KeyChar == '\r')
             {
                 int index;
                 if (this.textBox1.Text.Length == 0)
