@@ -663,37 +663,37 @@ namespace QUAREMEX
         /// </summary>
         private Boolean findInString(String _source, String _find)
             {
-            int sRC = _source.Length;
-            int sFI = _find.Length;
+            int sourceLength = _source.Length;
+            int findLength = _find.Length;
 
-            if (sRC > sFI)
+            if (sourceLength > findLength)
                 {
-                // Each start position from 0 to sRC - sFI inclusive is tried. For "AB+CUSD:" and
-                // "+CUSD:" that means starts 0 to 2.
-                for (int i = 0; i < (sRC - sFI + 1); i++)
+                // Each start position from 0 to sourceLength - findLength inclusive is tried. For
+                // "AB+CUSD:" and "+CUSD:" that means starts 0 to 2.
+                for (int i = 0; i < (sourceLength - findLength + 1); i++)
                     {
-                        for (int j = 0; j < sFI; j++)
+                        for (int j = 0; j < findLength; j++)
                         {
                         if (_find[j] != _source[j + i])
                             {
                             break;
                             }
-                        if (j == (sFI - 1))
+                        if (j == (findLength - 1))
                             {
                             return true;
                             }
                         }
                     }
                 }
-            else if (sRC == sFI)
+            else if (sourceLength == findLength)
                 {
-                for (int i = 0; i < sRC; i++)
+                for (int i = 0; i < sourceLength; i++)
                     {
                     if (_find[i] != _source[i])
                         {
                         break;
                         }
-                    if (i == (sRC - 1))
+                    if (i == (sourceLength - 1))
                         {
                         return true;
                         }

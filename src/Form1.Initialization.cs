@@ -253,8 +253,8 @@ namespace QUAREMEX
                                 // No code is needed here. Registration starts on its own thread
                                 // and this thread ends without waiting for it.
                                 case "READY":
-                                    Thread getAllParametrModem = new Thread(registrationThread) { IsBackground = true };
-                                    getAllParametrModem.Start();
+                                    Thread registrationThread = new Thread(this.registrationThread) { IsBackground = true };
+                                    registrationThread.Start();
                                     _deviceInitThreadClose.Set();
                                     return;
                                 #endregion
@@ -315,8 +315,8 @@ namespace QUAREMEX
                                                                  MessageBoxButtons.OK
                                                              });
                             ar.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-                            Thread getAllParametrModem = new Thread(registrationThread) { IsBackground = true };
-                            getAllParametrModem.Start();
+                            Thread registrationThread = new Thread(this.registrationThread) { IsBackground = true };
+                            registrationThread.Start();
                             _deviceInitThreadClose.Set();
                             return;
                         }
@@ -401,10 +401,10 @@ namespace QUAREMEX
         public void autorizationThread(object _obj)
         {
             _autorizationThreadClose.Reset();
-            CPINCodeStruct _t = (CPINCodeStruct)_obj;
+            CPINCodeStruct _codes = (CPINCodeStruct)_obj;
 
             string[] _mas;
-            string _l = "AT+CPIN=";
+            string _command = "AT+CPIN=";
             // The dialog flag is cleared before the command is sent, under the lock that
             // deviceInitThread also uses for it.
             lock (_lockPINForm)
@@ -414,9 +414,9 @@ namespace QUAREMEX
             // String.Equals(null, "") is false. Example: FirstCode "1234" with an empty SecondCode
             // gives "AT+CPIN=1234". PUK "11111111" with new PIN "1234" gives
             // "AT+CPIN=11111111,1234".
-            if (String.Equals(_t.SecondCode, string.Empty)) _l += _t.FirstCode;
-            else _l += _t.FirstCode + "," + _t.SecondCode;
-            if (send(_l, 1, 10, 1, out _mas))
+            if (String.Equals(_codes.SecondCode, string.Empty)) _command += _codes.FirstCode;
+            else _command += _codes.FirstCode + "," + _codes.SecondCode;
+            if (send(_command, 1, 10, 1, out _mas))
             {
                 // Only the second reply element is checked, so a true result from send must carry
                 // at least two elements. "0" is the numeric form of OK that a modem gives when

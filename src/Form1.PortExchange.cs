@@ -339,14 +339,14 @@ namespace QUAREMEX
         }
         
         /// <summary>
-        /// Sends one command line and waits for a recognized reply. _arg1 is the number of write
-        /// attempts, _arg2 the number of 100 ms polls per attempt, and _arg3 picks the matching
-        /// rule. Example: _arg1 = 2 and _arg2 = 30 give up to two writes and about 6 s of waiting
-        /// before "device not responding" is shown and the connection is closed. dataOut[0] gets
-        /// the raw reply and dataOut[1] its classification; dataOut[1] stays null unless a reply is
-        /// recognized.
+        /// Sends one command line and waits for a recognized reply. _attempts is the number of
+        /// write attempts, _polls the number of 100 ms polls per attempt, and _rule picks the
+        /// matching rule. Example: _attempts = 2 and _polls = 30 give up to two writes and about
+        /// 6 s of waiting before "device not responding" is shown and the connection is closed.
+        /// dataOut[0] gets the raw reply and dataOut[1] its classification; dataOut[1] stays null
+        /// unless a reply is recognized.
         /// </summary>
-        private bool send(string _dataIn, int _arg1, int _arg2, int _arg3, out string[] dataOut)
+        private bool send(string _dataIn, int _attempts, int _polls, int _rule, out string[] dataOut)
         {
             lock (lockSend)
             {
@@ -366,7 +366,7 @@ namespace QUAREMEX
                     _dataIn = _dataIn + '\r';
                     _dataIn = _dataIn + '\n';
 
-                    for (int i = 0; i < _arg1; i++)
+                    for (int i = 0; i < _attempts; i++)
                     {
                         try
                         {
@@ -395,16 +395,16 @@ namespace QUAREMEX
                             return false;
                         }
 
-                        // With _arg2 = 0 nothing is awaited. The call returns true right after the
-                        // first write, so _arg1 has no further effect.
-                        if (_arg2 == 0)
+                        // With _polls = 0 nothing is awaited. The call returns true right after the
+                        // first write, so _attempts has no further effect.
+                        if (_polls == 0)
                         {
                             this._sendProgram = false;
                             return true;
                         }
 
                         
-                        for (int j = 0; j < _arg2; j++)
+                        for (int j = 0; j < _polls; j++)
                         {
                             if (_threadExit.WaitOne(TimeSpan.FromMilliseconds(100)))//при закрытии формы- Timeout
                             {
@@ -437,11 +437,11 @@ namespace QUAREMEX
                                 return true;
                             }  
                             
-                            // With _arg3 = 1 a reply counts as soon as the buffer ends with it;
+                            // With _rule = 1 a reply counts as soon as the buffer ends with it;
                             // otherwise the character before it must be CR or LF. Example:
                             // "AT+X=10\r" ends in "0\r", but it is preceded by '1', so only the
                             // first rule accepts it, while "\r\n0\r" passes both.
-                            if (_arg3 == 1)
+                            if (_rule == 1)
                             {
                                 // Each pattern is guarded by a minimum length so indexing back
                                 // from the end stays inside the string. Here two characters cover

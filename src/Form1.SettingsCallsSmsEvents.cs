@@ -20,10 +20,10 @@ namespace QUAREMEX
                 radioButton17.Checked)
             {
                 // The mode is passed boxed as object; this radio button maps to 0.
-                Thread setCCFCThread = new Thread(new ParameterizedThreadStart(setCREGThread));
+                Thread setCREGThread = new Thread(new ParameterizedThreadStart(this.setCREGThread));
                 // Background threads do not keep the process alive when the form closes.
-                setCCFCThread.IsBackground = true;
-                setCCFCThread.Start(0);
+                setCREGThread.IsBackground = true;
+                setCREGThread.Start(0);
             }
         }
 
@@ -35,9 +35,9 @@ namespace QUAREMEX
                 radioButton18.Checked)
             {
                 // This radio button maps to mode 1.
-                Thread setCCFCThread = new Thread(new ParameterizedThreadStart(setCREGThread));
-                setCCFCThread.IsBackground = true;
-                setCCFCThread.Start(1);
+                Thread setCREGThread = new Thread(new ParameterizedThreadStart(this.setCREGThread));
+                setCREGThread.IsBackground = true;
+                setCREGThread.Start(1);
             }
         }
 
@@ -49,9 +49,9 @@ namespace QUAREMEX
                 radioButton19.Checked)
             {
                 // This radio button maps to mode 2.
-                Thread setCCFCThread = new Thread(new ParameterizedThreadStart(setCREGThread));
-                setCCFCThread.IsBackground = true;
-                setCCFCThread.Start(2);
+                Thread setCREGThread = new Thread(new ParameterizedThreadStart(this.setCREGThread));
+                setCREGThread.IsBackground = true;
+                setCREGThread.Start(2);
             }
         }
 
@@ -63,9 +63,9 @@ namespace QUAREMEX
                 radioButton14.Checked)
             {
                 // This radio button maps to mode 0 of setCMEEThread.
-                Thread setCCFCThread = new Thread(new ParameterizedThreadStart(setCMEEThread));
-                setCCFCThread.IsBackground = true;
-                setCCFCThread.Start(0);
+                Thread setCMEEThread = new Thread(new ParameterizedThreadStart(this.setCMEEThread));
+                setCMEEThread.IsBackground = true;
+                setCMEEThread.Start(0);
             }
         }
 
@@ -77,9 +77,9 @@ namespace QUAREMEX
                 radioButton15.Checked)
             {
                 // This radio button maps to mode 1 of setCMEEThread.
-                Thread setCCFCThread = new Thread(new ParameterizedThreadStart(setCMEEThread));
-                setCCFCThread.IsBackground = true;
-                setCCFCThread.Start(1);
+                Thread setCMEEThread = new Thread(new ParameterizedThreadStart(this.setCMEEThread));
+                setCMEEThread.IsBackground = true;
+                setCMEEThread.Start(1);
             }
         }
 
@@ -91,9 +91,9 @@ namespace QUAREMEX
                 radioButton16.Checked)
             {
                 // This radio button maps to mode 2 of setCMEEThread.
-                Thread setCCFCThread = new Thread(new ParameterizedThreadStart(setCMEEThread));
-                setCCFCThread.IsBackground = true;
-                setCCFCThread.Start(2);
+                Thread setCMEEThread = new Thread(new ParameterizedThreadStart(this.setCMEEThread));
+                setCMEEThread.IsBackground = true;
+                setCMEEThread.Start(2);
             }
         }
 
@@ -877,8 +877,8 @@ namespace QUAREMEX
                             bool unicode = false;
                             for (int i1 = 0; i1 < richTextBox1.Text.Length; i1++)
                             {
-                                // Any character above 127 sends the text through format before
-                                // sending. Pure ASCII text is sent exactly as typed.
+                                // Any character above 127 has the text transliterated before it
+                                // is sent. Pure ASCII text is sent exactly as typed.
                                 if (richTextBox1.Text[i1] > 127)
                                 {
                                     unicode = true;
@@ -887,7 +887,7 @@ namespace QUAREMEX
                             }
                             if (unicode)
                             {
-                                sendSMSStruct.Message = format(richTextBox1.Text);
+                                sendSMSStruct.Message = transliterate(richTextBox1.Text);
                             }
                             else
                             {

@@ -142,11 +142,11 @@ namespace QUAREMEX
         #region удалитьToolStripMenuItem_Click
         private void удалитьToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Thread thread4 = new Thread(deleteSMSThread);
-            thread4.IsBackground = true;
+            Thread deleteSMSThread = new Thread(this.deleteSMSThread);
+            deleteSMSThread.IsBackground = true;
             // The index is passed at click time, so a later change of ActiveMessageIndex does not
             // alter which message is deleted.
-            thread4.Start(_listSMSStruct.ActiveMessageIndex);          
+            deleteSMSThread.Start(_listSMSStruct.ActiveMessageIndex);          
         }
         #endregion        
         #region Обработка изображений полосы прокрутки
@@ -206,9 +206,9 @@ namespace QUAREMEX
                 // Disabled so that a second delete-all cannot be started while the thread is
                 // running.
                 label38.Enabled = false;
-                Thread thread4 = new Thread(deleteAllSMSThread);
-                thread4.IsBackground = true;
-                thread4.Start();
+                Thread deleteAllSMSThread = new Thread(this.deleteAllSMSThread);
+                deleteAllSMSThread.IsBackground = true;
+                deleteAllSMSThread.Start();
             }  
         }
         #endregion
@@ -410,9 +410,9 @@ namespace QUAREMEX
         {
             _graphDrawThreadClose.Reset();
             ManualResetEvent[] threadCollectionSignal = {_threadExit, _graphRefresh};
-            Thread thread0 = new Thread(waitDrawThread);
-            thread0.IsBackground = true;
-            thread0.Start();
+            Thread waitDrawThread = new Thread(this.waitDrawThread);
+            waitDrawThread.IsBackground = true;
+            waitDrawThread.Start();
             bool lockTaken = false;
             
             while (true)
@@ -502,8 +502,8 @@ namespace QUAREMEX
         private void getPhoneNumberThread()
         {
             _getPhoneNumberThreadClose.Reset();
-            Thread thread1 = new Thread(inCallThread);
-            thread1.IsBackground = true;
+            Thread inCallThread = new Thread(this.inCallThread);
+            inCallThread.IsBackground = true;
                              
             _pauseActive.Set();
             string source;
@@ -548,7 +548,7 @@ namespace QUAREMEX
                         result.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
                         // The call thread is started only after the number is shown. It is started
                         // on both the success and the timeout path.
-                        thread1.Start();
+                        inCallThread.Start();
                         _getPhoneNumberThreadClose.Set();
                         return;
                     }
@@ -556,7 +556,7 @@ namespace QUAREMEX
             }
             IAsyncResult result1 = SelfRefForm1.BeginInvoke(new TextBoxText_Delegate(textBoxTextInterface), textBox11, "Ошибка");
             result1.AsyncWaitHandle.WaitOne(_interfaceParametrStruct.TimeAsyncResult);
-            thread1.Start();
+            inCallThread.Start();
             _getPhoneNumberThreadClose.Set();
         }
         #endregion

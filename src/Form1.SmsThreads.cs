@@ -11,7 +11,7 @@ namespace QUAREMEX
         /// Transliterates Cyrillic А..я to Latin letters and copies every other character
         /// unchanged. Example: "Щука" is 4 characters in and 6 out, "Zchuka".
         /// </summary>
-        private string format ( string _text )
+        private string transliterate ( string _text )
         {
             char[ ] newStr = { ' ' };
             char[ ] resultStr;
@@ -558,7 +558,7 @@ namespace QUAREMEX
             string[ ] message = new string[ 1000 ];
             string[ ] phoneNumber = new string[ 1000 ];
             string[ ] date = new string[ 1000 ];
-            int[ ] errorsCode = new int[ 1000 ];
+            int[ ] address = new int[ 1000 ];
             // The pages are disabled (0) while the modem is busy and re-enabled (1) on both exit
             // paths.
             _iAsyncResult = SelfRefForm1.BeginInvoke ( new PagesEnabled_Delegate ( pagesEnabledInterface ), 0, 0, 0, 0, 0, 0 );
@@ -592,9 +592,9 @@ namespace QUAREMEX
                             message[ _i ] = result[ 0 ];
                             phoneNumber[ _i ] = result[ 1 ];
                             date[ _i ] = result[ 2 ];
-                            // errorsCode holds the storage index of each entry. It is published as
+                            // address holds the storage index of each entry. It is published as
                             // Address, and deleteSMSThread uses it in AT+CMGD.
-                            errorsCode[ _i ] = i;
+                            address[ _i ] = i;
                             _i += 1;
                         }
                     }
@@ -637,7 +637,7 @@ namespace QUAREMEX
             _listSMSStruct.Message = message;
             _listSMSStruct.PhoneNumber = phoneNumber;
             _listSMSStruct.Date = date;
-            _listSMSStruct.Address = errorsCode;
+            _listSMSStruct.Address = address;
             _listSMSStruct.Count = _i;
 
             // The animation is stopped before the list is redrawn, so the wait panel is hidden
@@ -719,7 +719,7 @@ namespace QUAREMEX
                 {
                     // The row is removed from the list only after the modem confirms the delete
                     // with OK or "0".
-                    _iAsyncResult = SelfRefForm1.BeginInvoke ( new DeleteSMS_Delegate ( deleteSMSInterafce ),(int)_obj );
+                    _iAsyncResult = SelfRefForm1.BeginInvoke ( new DeleteSMS_Delegate ( deleteSMSInterface ),(int)_obj );
                     _iAsyncResult.AsyncWaitHandle.WaitOne ( _interfaceParametrStruct.TimeAsyncResult );
 
                     _deleteSMSThreadClose.Set ( );

@@ -323,11 +323,11 @@ namespace QUAREMEX
         /// Интерфейс удаления выбранного SMS из списка
         /// </summary>
         /// <param name="_index">Индекс сообщения в списке, которое нужно удалить</param>
-        void deleteSMSInterafce(int _index)
+        void deleteSMSInterface(int _index)
         {
             if (SelfRefForm1.InvokeRequired)
             {
-                DeleteSMS_Delegate _deleteSMS_Delegate = new DeleteSMS_Delegate(deleteSMSInterafce);
+                DeleteSMS_Delegate _deleteSMS_Delegate = new DeleteSMS_Delegate(deleteSMSInterface);
                 Invoke(_deleteSMS_Delegate, new object[] { _index });
                 return;
             }
@@ -1088,8 +1088,8 @@ namespace QUAREMEX
         {
             if (SelfRefForm1.InvokeRequired)
             {
-                FormTitle_Delegate _fomTitle_Delegate = new FormTitle_Delegate(formTitleInterface);
-                Invoke(_fomTitle_Delegate, new object[] { _title });
+                FormTitle_Delegate _formTitle_Delegate = new FormTitle_Delegate(formTitleInterface);
+                Invoke(_formTitle_Delegate, new object[] { _title });
                 return;
             }
 

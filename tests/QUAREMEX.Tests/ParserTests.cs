@@ -17,7 +17,7 @@ namespace QUAREMEX.Tests
         {
             using (App app = new App())
             {
-                Assert.Equal("Zchuka zhuk, Jazchik? Ёzh `", app.Call("format", "Щука жук, Ящик? Ёж ь"));
+                Assert.Equal("Zchuka zhuk, Jazchik? Ёzh `", app.Call("transliterate", "Щука жук, Ящик? Ёж ь"));
             }
         }
 
