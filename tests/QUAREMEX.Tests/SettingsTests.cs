@@ -124,6 +124,8 @@ namespace QUAREMEX.Tests
                 app.Click("label20");
                 app.Ui(() => app.Get<RadioButton>("radioButton13").Checked = true);
                 App.WaitFor(() => !app.Enabled("label33"), "the SMS page disabled");
+                // The page link goes off before the setter ends, and a click while it runs sends nothing.
+                App.WaitFor(() => app.Get<System.Threading.ManualResetEvent>("_setSettingsThreadClose").WaitOne(0), "text mode off set");
                 app.Ui(() => app.Get<RadioButton>("radioButton12").Checked = true);
                 App.WaitFor(() => app.Enabled("label33"), "the SMS page enabled");
             }
